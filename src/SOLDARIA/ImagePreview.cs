@@ -309,7 +309,7 @@ namespace SOLDARIA
         /// <summary>
         /// Fits the page inside the area above the toolbar, keeping its aspect. For example,
         /// 2480x3508 in 626x513 gives xRatio 0.252 and yRatio 0.146, so the rectangle is 362x513 at
-        /// X=132. Equal ratios match neither branch and leave the rectangle unchanged.
+        /// X=132. Equal ratios fill the area both ways.
         /// </summary>
         void ResizeFitRectPoints()
         {
@@ -355,7 +355,7 @@ namespace SOLDARIA
                 m_rZoomRect.Y = (int)((picHeight - m_rZoomRect.Height) / 2);
 
             }
-            else if (xRatio > yRatio)
+            else
             {
                 m_rZoomRect.Width = (int)(width * yRatio);
                 if (m_rZoomRect.Width == 0)
@@ -898,8 +898,8 @@ namespace SOLDARIA
             // The counter makes each edit in a session use its own temp name, such as
             // folder\3_WIL_temp_1.png and then _2. A copy still open in an editor is then not
             // overwritten.
-            m_sTempFilePath = String.Format("{0}\\{1}_WIL_temp_{2}{3}", m_sImagesFolderPath,
-                m_nSelectedImageId, m_nNewProcessCount, ".png");
+            m_sTempFilePath = Path.Combine(m_sImagesFolderPath, String.Format("{0}_WIL_temp_{1}{2}",
+                m_nSelectedImageId, m_nNewProcessCount, ".png"));
             File.Copy(m_sFilePath, m_sTempFilePath, true);
             m_nNewProcessCount++;
 
@@ -1248,8 +1248,7 @@ namespace SOLDARIA
 
         /// <summary>
         /// Each step adds 10% of each side on both edges, growing the box by 20%. For example,
-        /// 362x513 becomes 434x615. A step under one pixel is raised to 1 for width, and for height
-        /// only when the width step is at least 1.
+        /// 362x513 becomes 434x615. A step under one pixel is raised to 1 on each side.
         /// </summary>
         void ZoomIn_Click(object sender, EventArgs e)
         {
@@ -1268,7 +1267,7 @@ namespace SOLDARIA
             {
                 xw = 1;
             }
-            else if (yh < 1)
+            if (yh < 1)
             {
                 yh = 1;
             }

@@ -696,14 +696,12 @@ namespace SOLDARIA
 
 
         /// <summary>
-        /// One-digit text keeps the badge set in InitializeComponent, which holds the "1" default.
+        /// Every new number gets the badge of its digit count, so a number that drops to one digit
+        /// gets the narrow badge back.
         /// </summary>
         private void labelpageno_TextChanged(object sender, EventArgs e)  //User control text change event
         {
-            if (labelpageno.Text.Length >= 2)
-            {
-                changeLabelShape(labelpageno);
-            }
+            changeLabelShape(labelpageno);
         }
         /// <summary>
         /// Records this tile's size into the shared static height and width used by GetItemHeight
