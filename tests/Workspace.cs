@@ -52,6 +52,40 @@ namespace SOLDARIA.Tests
             }
         }
 
+        /// <summary>
+        /// A page of dark lines across it, tilted clockwise by the given degrees.
+        /// </summary>
+        public void WriteLinedPage(int n, float fDegrees)
+        {
+            using (Bitmap page = new Bitmap(600, 800))
+            {
+                using (Graphics g = Graphics.FromImage(page))
+                {
+                    g.Clear(Color.White);
+                    g.TranslateTransform(300, 400);
+                    g.RotateTransform(fDegrees);
+                    for (int y = -300; y <= 300; y += 60)
+                    {
+                        g.FillRectangle(Brushes.Black, -250, y, 500, 5);
+                    }
+                }
+                page.Save(PagePath(n), ImageFormat.Png);
+            }
+        }
+
+        /// <summary>
+        /// Writes LNR_STRINGS.ini beside the program; Dispose removes it.
+        /// </summary>
+        public static void WriteStrings(string sText)
+        {
+            File.WriteAllText(StringsPath, sText);
+        }
+
+        static string StringsPath
+        {
+            get { return Path.Combine(Path.GetDirectoryName(typeof(ScanApplication).Assembly.Location), "LNR_STRINGS.ini"); }
+        }
+
         public string PagePath(int n)
         {
             return Path.Combine(Folder, n + ".png");
@@ -90,11 +124,29 @@ namespace SOLDARIA.Tests
             HoldKeys(Keys.None);
         }
 
-        public void DoubleClick(int nTile, Action<ImagePreview> steps)
+        /// <summary>
+        /// Opens the preview through the given action and runs the steps on it once shown.
+        /// </summary>
+        public void Preview(Action open, Action<ImagePreview> steps)
         {
             previewSteps = steps;
-            Raise(Tiles[nTile - 1].picbox, "OnMouseDoubleClick", new MouseEventArgs(MouseButtons.Left, 2, 20, 20, 0));
+            open();
             Assert.Null(previewSteps);
+        }
+
+        public void DoubleClick(int nTile, Action<ImagePreview> steps)
+        {
+            Preview(() => Raise(Tiles[nTile - 1].picbox, "OnMouseDoubleClick", new MouseEventArgs(MouseButtons.Left, 2, 20, 20, 0)), steps);
+        }
+
+        /// <summary>
+        /// Drops a dragged tile on another, as the flow panel receives it.
+        /// </summary>
+        public void Drop(int nDragged, int nTarget)
+        {
+            Childwindow.isDragged = true;
+            Point point = Tiles[nTarget - 1].PointToScreen(new Point(10, 10));
+            Raise(Child.flowLayoutPanel1, "OnDragDrop", new DragEventArgs(new DataObject(Tiles[nDragged - 1]), 0, point.X, point.Y, DragDropEffects.Move, DragDropEffects.Move));
         }
 
         public static void Raise(Control control, string sMethod, EventArgs e)
@@ -174,9 +226,24 @@ namespace SOLDARIA.Tests
             }
         }
 
+        /// <summary>
+        /// Pumps the window messages until the condition holds or ten seconds pass.
+        /// </summary>
+        public static bool WaitFor(Func<bool> condition)
+        {
+            DateTime end = DateTime.Now.AddSeconds(10);
+            while (!condition() && DateTime.Now < end)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(20);
+            }
+            return condition();
+        }
+
         public void Dispose()
         {
             dialogTimer.Dispose();
+            File.Delete(StringsPath);
             if (Main != null)
             {
                 Main.Close();
