@@ -6,6 +6,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using Microsoft.Win32;
 using SOLDARIA;
 using Xunit;
 
@@ -25,6 +26,7 @@ namespace SOLDARIA.Tests
         public readonly List<string> Messages = new List<string>();
         public DialogResult Answer = DialogResult.Yes;
         readonly Timer dialogTimer = new Timer { Interval = 50 };
+        readonly Timer previewTimer = new Timer { Interval = 50 };
         Action<ImagePreview> previewSteps;
 
         public Workspace(params Size[] pageSizes)
@@ -37,6 +39,8 @@ namespace SOLDARIA.Tests
             }
             dialogTimer.Tick += AnswerDialogs;
             dialogTimer.Start();
+            previewTimer.Tick += RunPreviewSteps;
+            previewTimer.Start();
         }
 
         public void WritePage(int n, Size size, Color color)
@@ -79,6 +83,26 @@ namespace SOLDARIA.Tests
         public static void WriteStrings(string sText)
         {
             File.WriteAllText(StringsPath, sText);
+        }
+
+        /// <summary>
+        /// Points the editor's registry key at a key of the tests' own, through the strings
+        /// file, and sets a value there; Dispose removes both.
+        /// </summary>
+        public static void SetEditorOption(string sName, string sValue)
+        {
+            WriteStrings("[STRINGS]\nIDS_EDITOR_REG_PATH=" + TestKey + "\\EditorOptions\n");
+            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(TestKey + "\\EditorOptions"))
+            {
+                key.SetValue(sName, sValue);
+            }
+        }
+
+        const string TestKey = "SOFTWARE\\SOLDARIA Tests";
+
+        public static string StubPath
+        {
+            get { return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(Workspace).Assembly.Location), "../../../../stubs")); }
         }
 
         static string StringsPath
@@ -201,19 +225,28 @@ namespace SOLDARIA.Tests
         }
 
         /// <summary>
-        /// Answers each message box, noting its text, and runs the steps on a preview once it is
-        /// shown.
+        /// Answers each message box, noting its text.
         /// </summary>
         void AnswerDialogs(object sender, EventArgs e)
         {
             foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
             {
-                if (form.GetType().Name == "MessageBoxForm" && form.Visible)
+                if (form.GetType().Name == "MessageBoxForm" && form.Visible && form.DialogResult == DialogResult.None)
                 {
                     Messages.Add(Field<string>(form, "msgbox_text"));
                     form.DialogResult = Answer;
                 }
-                else if (form is ImagePreview && form.Visible && previewSteps != null)
+            }
+        }
+
+        /// <summary>
+        /// Runs the steps on a preview once it is shown, then closes it.
+        /// </summary>
+        void RunPreviewSteps(object sender, EventArgs e)
+        {
+            foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
+            {
+                if (form is ImagePreview && form.Visible && previewSteps != null)
                 {
                     Action<ImagePreview> steps = previewSteps;
                     previewSteps = null;
@@ -243,7 +276,9 @@ namespace SOLDARIA.Tests
         public void Dispose()
         {
             dialogTimer.Dispose();
+            previewTimer.Dispose();
             File.Delete(StringsPath);
+            Registry.CurrentUser.DeleteSubKeyTree(TestKey, false);
             if (Main != null)
             {
                 Main.Close();

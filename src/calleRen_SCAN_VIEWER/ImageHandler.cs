@@ -23,9 +23,16 @@ namespace calleRen_SCAN_VIEWER
         /// </summary>
         const double MAX_SKEW_ANGLE = 5.0;
 
+        /// <summary>
+        /// Turns or flips the page. libgdiplus does not flip a bitmap that has been drawn to or
+        /// from, so the page is turned on a clone, which replaces it.
+        /// </summary>
         public void RotateFlip(RotateFlipType rotateFlipType)
         {
-            CurrentBitmap.RotateFlip(rotateFlipType);
+            Bitmap turned = (Bitmap)CurrentBitmap.Clone();
+            turned.RotateFlip(rotateFlipType);
+            CurrentBitmap.Dispose();
+            CurrentBitmap = turned;
         }
 
         /// <summary>

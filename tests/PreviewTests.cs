@@ -1,0 +1,231 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Xunit;
+
+namespace SOLDARIA.Tests
+{
+    public class PreviewTests
+    {
+        static readonly Size[] ThreePages = { new Size(800, 600), new Size(300, 400), new Size(200, 200) };
+
+        static PictureBox Page(ImagePreview preview)
+        {
+            return (PictureBox)preview.Controls["Panel_PicBox"].Controls["PictureBox_png"];
+        }
+
+        static Bitmap Load(string sPath)
+        {
+            return new Bitmap(new MemoryStream(File.ReadAllBytes(sPath)));
+        }
+
+        static bool IsWhite(Bitmap page, int x, int y)
+        {
+            return page.GetPixel(x, y).ToArgb() == Color.White.ToArgb();
+        }
+
+        /// <summary>
+        /// The clockwise tilt, in degrees, of the first dark line met from the top at x 150 and
+        /// x 450.
+        /// </summary>
+        public static double Tilt(Bitmap page)
+        {
+            Func<int, int> top = x => Enumerable.Range(0, page.Height).First(y => page.GetPixel(x, y).GetBrightness() < 0.5f);
+            return Math.Atan2(top(450) - top(150), 300) * 180 / Math.PI;
+        }
+
+        [Fact]
+        public void DoubleClickPreviewsThePageTitledWithItsPlace()
+        {
+            using (Workspace ws = new Workspace(ThreePages).Open())
+            {
+                string sTitle = null;
+                Size size = Size.Empty;
+                ws.DoubleClick(2, preview => { sTitle = preview.Text; size = Page(preview).Image.Size; });
+                Assert.Equal(ws.Child.Text + "[Page 2 of 3]", sTitle);
+                Assert.Equal(new Size(300, 400), size);
+            }
+        }
+
+        [Fact]
+        public void NextPreviousAndArrowKeysMoveBetweenPagesAndEscCloses()
+        {
+            using (Workspace ws = new Workspace(ThreePages).Open())
+            {
+                List<string> pages = new List<string>();
+                bool closed = false;
+                ws.DoubleClick(1, preview =>
+                {
+                    Action<Action> step = act => { act(); pages.Add(preview.Text.Substring(preview.Text.IndexOf('['))); };
+                    step(() => Workspace.Press(preview, "Next"));
+                    step(() => Workspace.Press(preview, "Next"));
+                    step(() => Workspace.Press(preview, "Next"));
+                    step(() => Workspace.Key(preview, Keys.Left));
+                    step(() => Workspace.Key(preview, Keys.Left | Keys.Control));
+                    step(() => Workspace.Press(preview, "Previous"));
+                    step(() => Workspace.Press(preview, "Previous"));
+                    step(() => Workspace.Key(preview, Keys.Right));
+                    Assert.Equal(new Size(300, 400), Page(preview).Image.Size);
+                    preview.FormClosing += (sender, e) => closed = true;
+                    Workspace.Key(preview, Keys.Escape);
+                });
+                Assert.Equal(new[] { "[Page 2 of 3]", "[Page 3 of 3]", "[Page 3 of 3]", "[Page 2 of 3]", "[Page 2 of 3]", "[Page 1 of 3]", "[Page 1 of 3]", "[Page 2 of 3]" }, pages);
+                Assert.True(closed);
+            }
+        }
+
+        [Fact]
+        public void RotateFlipAndMirrorAreSavedOnLeavingThePageAndShownInTheTiles()
+        {
+            using (Workspace ws = new Workspace(ThreePages).Open())
+            {
+                Image oldThumb = ws.Tiles[0].picbox.Image;
+                ws.DoubleClick(1, preview =>
+                {
+                    Workspace.Press(preview, "Rotate90Clock");
+                    Workspace.Press(preview, "Next");
+                    Workspace.Press(preview, "Flip");
+                    Workspace.Press(preview, "Next");
+                    Workspace.Press(preview, "Rotate90AntiClock");
+                    Workspace.Press(preview, "Mirror");
+                });
+                Assert.Equal(new Size(600, 800), Workspace.SizeOf(ws.PagePath(1)));
+                Assert.Equal(new Size(109, 146), ws.Tiles[0].picbox.Image.Size);
+                Assert.NotSame(oldThumb, ws.Tiles[0].picbox.Image);
+                Assert.Equal(Workspace.SizeOf(Path.Combine(ws.Folder, "1.thumb")), ws.Tiles[0].picbox.Image.Size);
+                using (Bitmap page1 = Load(ws.PagePath(1)), page2 = Load(ws.PagePath(2)), page3 = Load(ws.PagePath(3)))
+                {
+                    Assert.False(IsWhite(page1, 590, 10));
+                    Assert.True(IsWhite(page1, 10, 10));
+                    Assert.False(IsWhite(page2, 10, 390));
+                    Assert.True(IsWhite(page2, 10, 10));
+                    Assert.False(IsWhite(page3, 190, 190));
+                    Assert.True(IsWhite(page3, 10, 10));
+                }
+                Assert.Equal(6, Directory.GetFiles(ws.Folder).Length);
+            }
+        }
+
+        [Fact]
+        public void TiltSkewStraightensThePageAfterAskingOnLeavingIt()
+        {
+            using (Workspace ws = new Workspace())
+            {
+                ws.WriteLinedPage(1, 4);
+                ws.WriteLinedPage(2, 4);
+                ws.Open();
+                Image oldThumb = ws.Tiles[1].picbox.Image;
+                ws.Answer = DialogResult.No;
+                ws.DoubleClick(1, preview =>
+                {
+                    Workspace.Press(preview, "DeskewImage");
+                    Workspace.Press(preview, "Next");
+                    ws.Answer = DialogResult.Yes;
+                    Workspace.Press(preview, "DeskewImage");
+                    Workspace.Press(preview, "DeskewImage");
+                    Workspace.Press(preview, "Next");
+                });
+                Assert.Equal(Enumerable.Repeat("Do you want to save tilt/skew changes ?", 2), ws.Messages);
+                using (Bitmap page1 = Load(ws.PagePath(1)), page2 = Load(ws.PagePath(2)))
+                {
+                    Assert.InRange(Tilt(page1), 3.5, 4.5);
+                    Assert.InRange(Tilt(page2), -0.5, 0.5);
+                    Assert.Equal(new Size(600, 800), page2.Size);
+                }
+                Assert.NotSame(oldThumb, ws.Tiles[1].picbox.Image);
+            }
+        }
+
+        [Fact]
+        public void TiltSkewSavesWithoutAskingWhenTheRegistrySaysSo()
+        {
+            using (Workspace ws = new Workspace())
+            {
+                ws.WriteLinedPage(1, -3);
+                Workspace.SetEditorOption("DeskewMessage", "False");
+                ws.Open();
+                ws.DoubleClick(1, preview => Workspace.Press(preview, "DeskewImage"));
+                Assert.Empty(ws.Messages);
+                using (Bitmap page1 = Load(ws.PagePath(1)))
+                {
+                    Assert.InRange(Tilt(page1), -0.5, 0.5);
+                }
+            }
+        }
+
+        [Fact]
+        public void DeSkrewTurnsATiltedPageLevelAndLeavesALevelPageAsItWas()
+        {
+            using (Workspace ws = new Workspace())
+            {
+                ws.WriteLinedPage(1, 4);
+                ws.WriteLinedPage(2, 0);
+                calleRen_SCAN_VIEWER.ImageHandler handler = new calleRen_SCAN_VIEWER.ImageHandler();
+                handler.CurrentBitmap = Load(ws.PagePath(1));
+                handler.DeSkrew(RotateFlipType.RotateNoneFlipX);
+                Assert.InRange(Tilt(handler.CurrentBitmap), -0.5, 0.5);
+                Assert.Equal(new Size(600, 800), handler.CurrentBitmap.Size);
+                Assert.InRange(Tilt(handler.BitmapBeforeProcessing), 3.5, 4.5);
+
+                Bitmap level = Load(ws.PagePath(2));
+                handler.CurrentBitmap = level;
+                handler.DeSkrew(RotateFlipType.RotateNoneFlipX);
+                Assert.Same(level, handler.BitmapBeforeProcessing);
+                for (int x = 0; x < 600; x += 7)
+                {
+                    for (int y = 0; y < 800; y += 7)
+                    {
+                        Assert.Equal(level.GetPixel(x, y).ToArgb(), handler.CurrentBitmap.GetPixel(x, y).ToArgb());
+                    }
+                }
+            }
+        }
+
+        [Fact]
+        public void ZoomFitAndPanResizeAndMoveTheShownPage()
+        {
+            using (Workspace ws = new Workspace(new Size(1200, 1600)).Open())
+            {
+                List<Size> sizes = new List<Size>();
+                Point scrolled = Point.Empty;
+                int nPanelWidth = 0;
+                ws.DoubleClick(1, preview =>
+                {
+                    PictureBox page = Page(preview);
+                    nPanelWidth = preview.Controls["Panel_PicBox"].Width;
+                    sizes.Add(page.Size);
+                    Workspace.Press(preview, "ZoomIn");
+                    sizes.Add(page.Size);
+                    Workspace.Press(preview, "ZoomOut");
+                    sizes.Add(page.Size);
+                    Workspace.Press(preview, "FitToWidth");
+                    sizes.Add(page.Size);
+                    Workspace.Press(preview, "BestFit");
+                    sizes.Add(page.Size);
+                    Workspace.Raise(preview, "OnKeyDown", new KeyEventArgs(Keys.ControlKey | Keys.Control));
+                    Workspace.Raise(preview, "OnMouseWheel", new MouseEventArgs(MouseButtons.None, 0, 0, 0, 120));
+                    Workspace.Raise(preview, "OnKeyUp", new KeyEventArgs(Keys.ControlKey));
+                    sizes.Add(page.Size);
+                    Panel panel = (Panel)preview.Controls["Panel_PicBox"];
+                    scrolled = panel.AutoScrollPosition;
+                    Workspace.Raise(page, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 100, 100, 0));
+                    Workspace.Raise(page, "OnMouseMove", new MouseEventArgs(MouseButtons.Left, 0, 100, 130, 0));
+                    Workspace.Raise(page, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, 100, 130, 0));
+                    scrolled = new Point(0, panel.AutoScrollPosition.Y - scrolled.Y);
+                });
+                Size fitted = sizes[0];
+                Assert.Equal(new Size(384, 513), fitted);
+                Size zoomed = fitted + new Size(2 * (int)(fitted.Width * 0.1), 2 * (int)(fitted.Height * 0.1));
+                Assert.Equal(zoomed, sizes[1]);
+                Assert.Equal(zoomed - new Size(2 * (int)(zoomed.Width * 0.05f), 2 * (int)(zoomed.Height * 0.05f)), sizes[2]);
+                Assert.Equal(nPanelWidth - SystemInformation.VerticalScrollBarWidth, sizes[3].Width);
+                Assert.Equal(fitted, sizes[4]);
+                Assert.Equal(zoomed, sizes[5]);
+                Assert.Equal(new Point(0, 30), scrolled);
+            }
+        }
+    }
+}
