@@ -227,5 +227,161 @@ namespace SOLDARIA.Tests
                 Assert.Equal(new Point(0, 30), scrolled);
             }
         }
+
+        [Fact]
+        public void TextsComeFromTheStringsFileBesideTheProgramWithTheBuiltInTextsAsDefaults()
+        {
+            using (Workspace ws = new Workspace(ThreePages).Open())
+            {
+                Workspace.WriteStrings("[STRINGS]\nIDS_NEXT_PAGE=Weiter\nIDS_PAGE_OF_PAGE=Seite {0} von {1}\n");
+                string[] texts = null;
+                ws.DoubleClick(1, preview => texts = new[] { preview.Text, Workspace.Button(preview, "Next").Text, Workspace.Button(preview, "Previous").Text });
+                Assert.Equal(new[] { ws.Child.Text + "[Seite 1 von 3]", "Weiter", "Previous Page" }, texts);
+            }
+        }
+
+        [Fact]
+        public void EditPageRunsTheEditorNamedInTheRegistryAndLoadsItsChangeBack()
+        {
+            using (Workspace ws = new Workspace(ThreePages))
+            {
+                Workspace.SetEditorOption("Program", Path.Combine(Workspace.StubPath, "mspaint"));
+                ws.Open();
+                Image oldThumb = ws.Tiles[1].picbox.Image;
+                Color shown = Color.Empty;
+                ws.DoubleClick(2, preview =>
+                {
+                    Workspace.Press(preview, "EditPage");
+                    Assert.True(Workspace.WaitFor(() => ws.Tiles[1].picbox.Image != oldThumb));
+                    shown = ((Bitmap)Page(preview).Image).GetPixel(10, 10);
+                });
+                Assert.Equal(new[] { "This image file has been changed by another program.Do you want to load the modified version?" }, ws.Messages);
+                Assert.Equal(Color.FromArgb(215, 165, 55).ToArgb(), shown.ToArgb());
+                using (Bitmap page2 = Load(ws.PagePath(2)))
+                {
+                    Assert.Equal(Color.FromArgb(215, 165, 55).ToArgb(), page2.GetPixel(10, 10).ToArgb());
+                }
+                Assert.Equal(6, Directory.GetFiles(ws.Folder).Length);
+            }
+        }
+
+        [Fact]
+        public void APageEditedWhileAnotherIsShownIsStillSavedWithItsThumbnail()
+        {
+            string sPath = Environment.GetEnvironmentVariable("PATH");
+            Environment.SetEnvironmentVariable("PATH", Workspace.StubPath + Path.PathSeparator + sPath);
+            try
+            {
+                using (Workspace ws = new Workspace(ThreePages).Open())
+                {
+                    string sThumb = Path.Combine(ws.Folder, "2.thumb");
+                    byte[] oldThumb = File.ReadAllBytes(sThumb);
+                    ws.DoubleClick(2, preview =>
+                    {
+                        Workspace.Press(preview, "EditPage");
+                        Workspace.Press(preview, "Next");
+                        Assert.True(Workspace.WaitFor(() => ws.Messages.Count == 1 && !File.Exists(Path.Combine(ws.Folder, "2_WIL_temp_1.png"))));
+                    });
+                    using (Bitmap page2 = Load(ws.PagePath(2)))
+                    {
+                        Assert.Equal(Color.FromArgb(215, 165, 55).ToArgb(), page2.GetPixel(10, 10).ToArgb());
+                    }
+                    Assert.NotEqual(oldThumb, File.ReadAllBytes(sThumb));
+                    Assert.True(Workspace.WaitFor(() => ((Bitmap)ws.Tiles[1].picbox.Image).GetPixel(10, 10).ToArgb() == Color.FromArgb(215, 165, 55).ToArgb()));
+                }
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("PATH", sPath);
+            }
+        }
+
+        [Fact]
+        public void DeletePageShowsTheNextPageAndDeletingTheOnlyPageClosesThePreview()
+        {
+            using (Workspace ws = new Workspace(ThreePages).Open())
+            {
+                string sTitle = null;
+                Size shown = Size.Empty;
+                ws.DoubleClick(2, preview =>
+                {
+                    Workspace.Press(preview, "DeletePage");
+                    sTitle = preview.Text;
+                    shown = Page(preview).Image.Size;
+                });
+                Assert.EndsWith("[Page 2 of 2]", sTitle);
+                Assert.Equal(new Size(200, 200), shown);
+                Assert.Equal(new[] { "1", "2" }, ws.Labels);
+                Assert.Equal(new[] { "1.png", "1.thumb", "3.png", "3.thumb" }, Directory.GetFiles(ws.Folder).Select(Path.GetFileName).OrderBy(f => f));
+                Assert.Equal(2, ws.Child.numOfUserCtrl);
+            }
+            using (Workspace ws = new Workspace(new Size(50, 50)).Open())
+            {
+                bool closed = false;
+                ws.DoubleClick(1, preview =>
+                {
+                    preview.FormClosing += (sender, e) => closed = true;
+                    Workspace.Press(preview, "DeletePage");
+                });
+                Assert.True(closed);
+                Assert.Equal(2, ws.Messages.Count);
+                Assert.Empty(ws.Tiles);
+                Assert.Empty(Directory.GetFiles(ws.Folder));
+            }
+        }
+
+        [Fact]
+        public void ResizingThePreviewKeepsThePageFitted()
+        {
+            using (Workspace ws = new Workspace(new Size(1200, 1600)).Open())
+            {
+                List<Rectangle> expected = new List<Rectangle>(), shown = new List<Rectangle>();
+                ws.DoubleClick(1, preview =>
+                {
+                    foreach (Size size in new[] { new Size(900, 700), new Size(500, 400) })
+                    {
+                        preview.Size = size;
+                        Application.DoEvents();
+                        int nHeight = preview.ClientSize.Height - preview.Controls["ToolStrip"].Height;
+                        int nWidth = (int)(1200 * ((float)nHeight / 1600));
+                        expected.Add(new Rectangle((preview.ClientSize.Width - nWidth) / 2, 0, nWidth, nHeight));
+                        shown.Add(Page(preview).Bounds);
+                    }
+                });
+                Assert.Equal(expected, shown);
+                Assert.True(expected[0].Height > expected[1].Height);
+            }
+        }
+
+        [Fact]
+        public void APageInTheRatioOfTheViewAreaIsFittedToIt()
+        {
+            Size view;
+            using (ImagePreview probe = new ImagePreview())
+            {
+                view = new Size(probe.ClientSize.Width, probe.ClientSize.Height - probe.Controls["ToolStrip"].Height);
+            }
+            using (Workspace ws = new Workspace(new Size(view.Width * 2, view.Height * 2)).Open())
+            {
+                Rectangle box = Rectangle.Empty;
+                ws.DoubleClick(1, preview => box = Page(preview).Bounds);
+                Assert.Equal(new Rectangle(Point.Empty, view), box);
+            }
+        }
+
+        [Fact]
+        public void ZoomInOnATinyPageKeepsItsShape()
+        {
+            using (Workspace ws = new Workspace(new Size(8, 8)).Open())
+            {
+                Size size = Size.Empty;
+                ws.DoubleClick(1, preview =>
+                {
+                    Workspace.Press(preview, "ZoomIn");
+                    size = Page(preview).Size;
+                });
+                Assert.Equal(new Size(10, 10), size);
+            }
+        }
     }
 }

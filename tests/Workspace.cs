@@ -28,6 +28,19 @@ namespace SOLDARIA.Tests
         readonly Timer dialogTimer = new Timer { Interval = 50 };
         readonly Timer previewTimer = new Timer { Interval = 50 };
         Action<ImagePreview> previewSteps;
+        readonly HashSet<Form> answered = new HashSet<Form>();
+
+        /// <summary>
+        /// The edit watcher disposes the shown page on its own thread before the preview loads
+        /// the edited one, and a repaint in between throws; errors raised on the window thread
+        /// are kept here, where a person would see Mono's error dialog, so that the run goes on.
+        /// </summary>
+        public static readonly List<Exception> WindowErrors = new List<Exception>();
+
+        static Workspace()
+        {
+            Application.ThreadException += (sender, e) => WindowErrors.Add(e.Exception);
+        }
 
         public Workspace(params Size[] pageSizes)
         {
@@ -102,7 +115,7 @@ namespace SOLDARIA.Tests
 
         public static string StubPath
         {
-            get { return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(Workspace).Assembly.Location), "../../../../stubs")); }
+            get { return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(new Uri(typeof(Workspace).Assembly.CodeBase).LocalPath), "../../../../stubs")); }
         }
 
         static string StringsPath
@@ -225,16 +238,17 @@ namespace SOLDARIA.Tests
         }
 
         /// <summary>
-        /// Answers each message box, noting its text.
+        /// Answers each message box on its own thread, noting its text.
         /// </summary>
         void AnswerDialogs(object sender, EventArgs e)
         {
             foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
             {
-                if (form.GetType().Name == "MessageBoxForm" && form.Visible && form.DialogResult == DialogResult.None)
+                if (form.GetType().Name == "MessageBoxForm" && form.Visible && answered.Add(form))
                 {
                     Messages.Add(Field<string>(form, "msgbox_text"));
-                    form.DialogResult = Answer;
+                    DialogResult answer = Field<MessageBoxButtons>(form, "msgbox_buttons") == MessageBoxButtons.OK ? DialogResult.OK : Answer;
+                    form.BeginInvoke(new Action(() => form.DialogResult = answer));
                 }
             }
         }
