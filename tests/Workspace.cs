@@ -30,18 +30,6 @@ namespace SOLDARIA.Tests
         Action<ImagePreview> previewSteps;
         readonly HashSet<Form> answered = new HashSet<Form>();
 
-        /// <summary>
-        /// The edit watcher disposes the shown page on its own thread before the preview loads
-        /// the edited one, and a repaint in between throws; errors raised on the window thread
-        /// are kept here, where a person would see Mono's error dialog, so that the run goes on.
-        /// </summary>
-        public static readonly List<Exception> WindowErrors = new List<Exception>();
-
-        static Workspace()
-        {
-            Application.ThreadException += (sender, e) => WindowErrors.Add(e.Exception);
-        }
-
         public Workspace(params Size[] pageSizes)
         {
             Folder = Path.Combine(Path.GetTempPath(), "ws_" + Guid.NewGuid().ToString("N"));

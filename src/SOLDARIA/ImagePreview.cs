@@ -1055,12 +1055,13 @@ namespace SOLDARIA
         /// <summary>
         /// Called on the watcher thread. Both bitmaps are disposed and finalizers run before the
         /// half-second wait, so the page file is unlocked before it is deleted and replaced by the
-        /// edited copy.
+        /// edited copy. The shown page leaves the picture box on the window's thread first, so no
+        /// repaint draws the disposed bitmap.
         /// </summary>
         void myProcess_Exited(String sFileName)
         {
             m_bEditedImage = true;
-            imageHandler.CurrentBitmap.Dispose();
+            this.Invoke(new MethodInvoker(delegate { PictureBox_png.Image = null; imageHandler.CurrentBitmap.Dispose(); }));
             GC.Collect();
             GC.WaitForPendingFinalizers();
             if (imageHandler.BitmapBeforeProcessing != null)
