@@ -88,7 +88,7 @@ namespace SOLDARIA
                 string sThumb = Path.ChangeExtension(sPage, ".thumb");
                 if (File.Exists(sThumb))
                 {
-                    tile.picbox.Image = ImageHandler.LoadImage(sThumb);
+                    ImageHandler.ShowThumbnail(tile, sThumb);
                 }
                 else
                 {
@@ -174,12 +174,7 @@ namespace SOLDARIA
             {
                 if (File.Exists(tile.picbox.ImageLocation))
                 {
-                    Image oldImage = tile.picbox.Image;
-                    tile.picbox.Image = ImageHandler.LoadImage(tile.picbox.ImageLocation);
-                    if (oldImage != null)
-                    {
-                        oldImage.Dispose();
-                    }
+                    ImageHandler.ShowThumbnail(tile, tile.picbox.ImageLocation);
                 }
             }
         }

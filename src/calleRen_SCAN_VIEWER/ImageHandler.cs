@@ -74,7 +74,14 @@ namespace calleRen_SCAN_VIEWER
             }
             File.Delete(sThumbPath);
             File.Move(sTempPath, sThumbPath);
+            ShowThumbnail(tile, sThumbPath);
+        }
 
+        /// <summary>
+        /// Shows the thumbnail file in the tile, in place of the image it showed.
+        /// </summary>
+        public static void ShowThumbnail(Picboxwitlabelcontrol tile, string sThumbPath)
+        {
             Image oldImage = tile.picbox.Image;
             tile.picbox.Image = LoadImage(sThumbPath);
             if (oldImage != null)
