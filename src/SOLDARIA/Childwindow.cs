@@ -275,7 +275,7 @@ namespace SOLDARIA
         /// Moves the dragged page, or the selection holding it, in order, to the place of the
         /// target tile. For example, page 1 dropped on page 4 of 5 gives 2 3 4 1 5.
         /// </summary>
-        public void MovePages(Picboxwitlabelcontrol dragged, Picboxwitlabelcontrol target)
+        private void MovePages(Picboxwitlabelcontrol dragged, Picboxwitlabelcontrol target)
         {
             List<Picboxwitlabelcontrol> moved = new List<Picboxwitlabelcontrol>();
             foreach (Picboxwitlabelcontrol tile in listOfusercntl)

@@ -895,9 +895,9 @@ namespace SOLDARIA
             string value1 = m_lSelectionPictureBoxusercntl.picbox.ImageLocation;
             m_sFilePath = value1.Replace(".thumb", ".png");
 
-            // The counter makes each edit in a session use its own temp name, such as
-            // folder\3_WIL_temp_1.png and then _2. A copy still open in an editor is then not
-            // overwritten.
+            // The counter makes each edit in a session use its own temp name in the workspace
+            // folder, such as 3_WIL_temp_1.png and then _2. A copy still open in an editor is then
+            // not overwritten.
             m_sTempFilePath = Path.Combine(m_sImagesFolderPath, String.Format("{0}_WIL_temp_{1}{2}",
                 m_nSelectedImageId, m_nNewProcessCount, ".png"));
             File.Copy(m_sFilePath, m_sTempFilePath, true);
