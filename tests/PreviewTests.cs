@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -263,6 +264,30 @@ namespace SOLDARIA.Tests
                 }
                 Assert.Equal(6, Directory.GetFiles(ws.Folder).Length);
             }
+            using (Workspace ws = new Workspace(ThreePages))
+            {
+                Workspace.SetEditorOption("Program", "/bin/true");
+                ws.Open();
+                string sCopy = Path.Combine(ws.Folder, "1_WIL_temp_1.png");
+                Size shown = Size.Empty;
+                ws.DoubleClick(1, preview =>
+                {
+                    Workspace.Press(preview, "EditPage");
+                    Workspace.Press(preview, "Next");
+                    Workspace.Press(preview, "EditPage");
+                    Workspace.Press(preview, "Previous");
+                    using (Bitmap edited = new Bitmap(50, 70))
+                    {
+                        edited.Save(sCopy, ImageFormat.Png);
+                    }
+                    Assert.True(Workspace.WaitFor(() => !File.Exists(sCopy) && Page(preview).Image != null));
+                    shown = Page(preview).Image.Size;
+                });
+                Assert.Equal(new Size(50, 70), shown);
+                Assert.Equal(new Size(50, 70), Workspace.SizeOf(ws.PagePath(1)));
+                Assert.Equal(new Size(300, 400), Workspace.SizeOf(ws.PagePath(2)));
+                Assert.True(Workspace.WaitFor(() => Directory.GetFiles(ws.Folder).Length == 6));
+            }
         }
 
         [Fact]
@@ -336,6 +361,7 @@ namespace SOLDARIA.Tests
             using (Workspace ws = new Workspace(new Size(1200, 1600)).Open())
             {
                 List<Rectangle> expected = new List<Rectangle>(), shown = new List<Rectangle>();
+                Size turned = Size.Empty;
                 ws.DoubleClick(1, preview =>
                 {
                     foreach (Size size in new[] { new Size(900, 700), new Size(500, 400) })
@@ -347,9 +373,15 @@ namespace SOLDARIA.Tests
                         expected.Add(new Rectangle((preview.ClientSize.Width - nWidth) / 2, 0, nWidth, nHeight));
                         shown.Add(Page(preview).Bounds);
                     }
+                    Workspace.Press(preview, "Rotate90Clock");
+                    preview.Size = new Size(700, 500);
+                    Application.DoEvents();
+                    turned = Page(preview).Image.Size;
                 });
                 Assert.Equal(expected, shown);
                 Assert.True(expected[0].Height > expected[1].Height);
+                Assert.Equal(new Size(1600, 1200), turned);
+                Assert.Equal(new Size(1600, 1200), Workspace.SizeOf(ws.PagePath(1)));
             }
         }
 

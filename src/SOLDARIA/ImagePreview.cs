@@ -268,14 +268,18 @@ namespace SOLDARIA
                     // path comes from the thumbnail path.
                     ImagePath = sPath.Replace(".thumb", ".png");
                     // The old bitmap is disposed before the next is loaded, so its handle and file
-                    // lock are freed.
-                    imageHandler.CurrentBitmap.Dispose();
-                    if (imageHandler.BitmapBeforeProcessing != null)
+                    // lock are freed. A page with unsaved changes keeps its bitmap, so the changes
+                    // are still shown and saved on leaving it.
+                    if (!m_bImageModified)
                     {
-                        imageHandler.BitmapBeforeProcessing.Dispose();
+                        imageHandler.CurrentBitmap.Dispose();
+                        if (imageHandler.BitmapBeforeProcessing != null)
+                        {
+                            imageHandler.BitmapBeforeProcessing.Dispose();
+                        }
+                        imageHandler.CurrentBitmap = (Bitmap)Bitmap.FromFile(ImagePath);
+                        imageHandler.BitmapPath = ImagePath;
                     }
-                    imageHandler.CurrentBitmap = (Bitmap)Bitmap.FromFile(ImagePath);
-                    imageHandler.BitmapPath = ImagePath;
                     ResetZoomProperties();
                     ResetPicBoxProperties();
                     SetBestFitRectPoints();
@@ -530,8 +534,8 @@ namespace SOLDARIA
                             m_rZoomRect.Width = this.ClientRectangle.Width - SystemInformation.VerticalScrollBarWidth;
                         }
                     }
-                    // Reloads the page file and best-fits it to the new client size, replacing the
-                    // rectangle worked out above.
+                    // Reloads the page file, unless the page has unsaved changes, and best-fits it
+                    // to the new client size, replacing the rectangle worked out above.
                     ReLoadPictureBox();
                 }
                 else if (WindowState == FormWindowState.Maximized)
@@ -1005,7 +1009,7 @@ namespace SOLDARIA
                             this.Cursor = Cursors.WaitCursor;
                             if (Convert.ToInt32(m_nFile[0]) == Convert.ToInt32(Path.GetFileNameWithoutExtension(m_lInfoImages[nSelectedImageId - 1].picbox.ImageLocation)))
                             {
-                                myProcess_Exited(sFileName.ToString());
+                                myProcess_Exited(sFileName.ToString(), sFilePath);
                             }
                             ImageEditCompleted = true;
                             this.Cursor = Cursors.Default;
@@ -1053,15 +1057,16 @@ namespace SOLDARIA
             return sPath;
         }
         /// <summary>
-        /// Called on the watcher thread. Both bitmaps are disposed and finalizers run before the
-        /// half-second wait, so the page file is unlocked before it is deleted and replaced by the
-        /// edited copy. The shown page leaves the picture box on the window's thread first, so no
-        /// repaint draws the disposed bitmap.
+        /// Called on the watcher thread with the page file that the watcher was started for, which
+        /// a later edit of another page does not change. Both bitmaps are disposed and finalizers
+        /// run before the half-second wait, so the page file is unlocked before it is deleted and
+        /// replaced by the edited copy. The shown page leaves the picture box on the window's
+        /// thread first, so no repaint draws the disposed bitmap.
         /// </summary>
-        void myProcess_Exited(String sFileName)
+        void myProcess_Exited(String sFileName, String sFilePath)
         {
             m_bEditedImage = true;
-            this.Invoke(new MethodInvoker(delegate { PictureBox_png.Image = null; imageHandler.CurrentBitmap.Dispose(); }));
+            this.Invoke(new MethodInvoker(delegate { PictureBox_png.Image = null; imageHandler.CurrentBitmap.Dispose(); m_sFilePath = sFilePath; }));
             GC.Collect();
             GC.WaitForPendingFinalizers();
             if (imageHandler.BitmapBeforeProcessing != null)
