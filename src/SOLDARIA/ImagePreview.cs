@@ -927,6 +927,7 @@ namespace SOLDARIA
                 proc.Start();
 
                 new Thread(new ParameterizedThreadStart(CheckForFileModified)) { IsBackground = true }.Start(m_sTempFilePath);
+                proc.Dispose();
 
             }
             catch (System.Exception ex)
@@ -995,13 +996,17 @@ namespace SOLDARIA
                                 string sselectedimageID = Path.GetFileNameWithoutExtension(m_lInfoImages[nSelectedImageId - 1].picbox.ImageLocation);
 
                                 // The selection is pointed at the edited page only for the update
-                                // and then restored, so the page on screen keeps its index.
-                                int nOldSelectedID = m_nSelectedImageId;
-                                m_nSelectedImageId = nSelectedImageId;
-                                
-                                UpdateEditedImage(m_nSelectedImageId, sTempFilePath, sFilePath, sselectedimageID);
-                                
-                                m_nSelectedImageId = nOldSelectedID;
+                                // and then restored, so the page on screen keeps its index. This
+                                // runs on the window's thread, so no page change comes between.
+                                this.Invoke(new MethodInvoker(delegate
+                                {
+                                    int nOldSelectedID = m_nSelectedImageId;
+                                    m_nSelectedImageId = nSelectedImageId;
+
+                                    UpdateEditedImage(m_nSelectedImageId, sTempFilePath, sFilePath, sselectedimageID);
+
+                                    m_nSelectedImageId = nOldSelectedID;
+                                }));
                                 ImageEditCompleted = true;
                                 return;
                             }
@@ -1516,6 +1521,7 @@ namespace SOLDARIA
                 // Saved under a temporary name and then moved over the old thumbnail. Collecting
                 // first lets finalizers release locks held by undisposed images.
                 resizeimg.Save(filepath);
+                resizeimg.Dispose();
                 GC.Collect();
                 GC.WaitForPendingFinalizers();
                 File.Delete(saveFilePath);

@@ -119,6 +119,7 @@ namespace SOLDARIA
         {
             if (label != null)
             {
+                Image oldImage = label.Image;
                 if (label.Text.Length == 2)
                 {
                     string t1 = string.Empty;
@@ -149,6 +150,10 @@ namespace SOLDARIA
                     label.Image = (Image)resources.GetObject("labelpageno.Image");
                     label.Width = label.Image.Width;
                     label.Height = label.Image.Height;
+                }
+                if (oldImage != null)
+                {
+                    oldImage.Dispose();
                 }
             }
         }
@@ -183,11 +188,14 @@ namespace SOLDARIA
         {
             if (label != null)
             {
+                Image oldImage = label.Image;
                 if (label.Text.Length == 2)
                 {
                     Image img;
-                    img = Resources.SelLabelCtrl;
-                    img = SetHighlightColor(img);
+                    using (Image resource = Resources.SelLabelCtrl)
+                    {
+                        img = SetHighlightColor(resource);
+                    }
                     label.BackColor = SystemColors.Control;
                     label.Image = ResizeImage(img, label, 1.2);
                     label.Width = label.Image.Width;
@@ -197,8 +205,10 @@ namespace SOLDARIA
                 else if (label.Text.Length >= 3)
                 {
                     Image img;
-                    img = Resources.SelLabelCtrl;
-                    img = SetHighlightColor(img);
+                    using (Image resource = Resources.SelLabelCtrl)
+                    {
+                        img = SetHighlightColor(resource);
+                    }
                     label.BackColor = SystemColors.Control;
                     label.Image = ResizeImage(img, label, 1.4);
                     label.Width = label.Image.Width;
@@ -208,11 +218,18 @@ namespace SOLDARIA
                 else
                 {
                     label.BackColor = SystemColors.Control;
-                    Image img = Resources.SelLabelCtrl;
-                    img = SetHighlightColor(img);
+                    Image img;
+                    using (Image resource = Resources.SelLabelCtrl)
+                    {
+                        img = SetHighlightColor(resource);
+                    }
                     label.Image = img;
                     label.Width = label.Image.Width;
                     label.Height = label.Image.Height;
+                }
+                if (oldImage != null)
+                {
+                    oldImage.Dispose();
                 }
             }
         }
