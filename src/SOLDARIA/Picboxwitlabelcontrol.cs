@@ -7,7 +7,6 @@ using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using System.IO;
 using System.Reflection;
-using SOLDARIA;
 
 
 namespace SOLDARIA
@@ -57,7 +56,6 @@ namespace SOLDARIA
         {
             LocalizeToOSLanguage();
 
-            DefaultLocalizationStrings _objDefStrings = new DefaultLocalizationStrings();
             // The limit is inclusive of 150, so at most 150 tiles exist per window; the message
             // text comes from the INI file with the English string as fallback.
             if (child.numOfUserCtrl >= 150)
@@ -89,7 +87,7 @@ namespace SOLDARIA
 
         public void LocalizeToOSLanguage()
         {
-            m_sCurrentDirectoryPath = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location);
+            m_sCurrentDirectoryPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
             m_sCurrentDirectoryPath = String.Format("{0}\\{1}", m_sCurrentDirectoryPath, "LNR_STRINGS.ini");
         }
         /// <summary>
@@ -101,9 +99,7 @@ namespace SOLDARIA
             // Compare the page numbers.
             int an1 = Convert.ToInt32(this.labelpageno.Text);
             int an2 = Convert.ToInt32(b.labelpageno.Text);
-            int retValue = an1.CompareTo(an2);
-
-            return retValue;
+            return an1.CompareTo(an2);
         }
 
         private void LabelPageno_paint(object sender, PaintEventArgs e)  //Label paint function
@@ -122,9 +118,6 @@ namespace SOLDARIA
                 Image oldImage = label.Image;
                 if (label.Text.Length == 2)
                 {
-                    string t1 = string.Empty;
-                    t1 = label.Text;
-
                     // GetObject returns a fresh image here, and ResizeImage disposes it inside its
                     // using block; the later Dispose call acts on an image that is already
                     // disposed.
@@ -246,7 +239,7 @@ namespace SOLDARIA
                 var newHeight = originalImage.Height;
                 var resizedBitmap = new Bitmap(newWidth, newHeight);
                 var graphics = Graphics.FromImage(resizedBitmap);
-                graphics.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.HighQualityBicubic;
+                graphics.InterpolationMode = InterpolationMode.HighQualityBicubic;
                 graphics.DrawImage(imageFile, 0, 0, newWidth, newHeight);
                 graphics.Dispose();
                 return resizedBitmap;
@@ -263,17 +256,17 @@ namespace SOLDARIA
             Childwindow child = (Childwindow)ParentForm;
             ScanApplication parent = (ScanApplication)child.MdiParent;
             Childwindow.pictureBoxusercntlSelected = new Picboxwitlabelcontrol();
-            Type t1 = sender.GetType();
-            if (t1 == Childwindow.pictureBoxusercntlSelected.GetType())
+            Type senderType = sender.GetType();
+            if (senderType == Childwindow.pictureBoxusercntlSelected.GetType())
             {
                 Childwindow.pictureBoxusercntlSelected = (Picboxwitlabelcontrol)sender;
             }
-            else if (t1 == Childwindow.pictureBoxusercntlSelected.picbox.GetType())
+            else if (senderType == Childwindow.pictureBoxusercntlSelected.picbox.GetType())
             {
                 Childwindow.pictureBoxusercntlSelected.picbox = (PictureBox)sender;
                 Childwindow.pictureBoxusercntlSelected = (Picboxwitlabelcontrol)Childwindow.pictureBoxusercntlSelected.picbox.Parent;
             }
-            else if (t1 == Childwindow.pictureBoxusercntlSelected.labelpageno.GetType())
+            else if (senderType == Childwindow.pictureBoxusercntlSelected.labelpageno.GetType())
             {
                 Childwindow.pictureBoxusercntlSelected.labelpageno = (Label)sender;
                 Childwindow.pictureBoxusercntlSelected = (Picboxwitlabelcontrol)Childwindow.pictureBoxusercntlSelected.labelpageno.Parent;
@@ -480,7 +473,6 @@ namespace SOLDARIA
         {
             mousePressed = false;
             Childwindow child = (Childwindow)ParentForm;
-            Object parent = (Control)this.Parent;
             child.GetImagePreview(sender, e);
         }
 
@@ -530,17 +522,17 @@ namespace SOLDARIA
             Childwindow child = (Childwindow)ParentForm;
             ScanApplication parent = (ScanApplication)child.MdiParent;
             Childwindow.pictureBoxusercntlSelected = new Picboxwitlabelcontrol();
-            Type t1 = sender.GetType();
-            if (t1 == Childwindow.pictureBoxusercntlSelected.GetType())
+            Type senderType = sender.GetType();
+            if (senderType == Childwindow.pictureBoxusercntlSelected.GetType())
             {
                 Childwindow.pictureBoxusercntlSelected = (Picboxwitlabelcontrol)sender;
             }
-            else if (t1 == Childwindow.pictureBoxusercntlSelected.picbox.GetType())
+            else if (senderType == Childwindow.pictureBoxusercntlSelected.picbox.GetType())
             {
                 Childwindow.pictureBoxusercntlSelected.picbox = (PictureBox)sender;
                 Childwindow.pictureBoxusercntlSelected = (Picboxwitlabelcontrol)Childwindow.pictureBoxusercntlSelected.picbox.Parent;
             }
-            else if (t1 == Childwindow.pictureBoxusercntlSelected.labelpageno.GetType())
+            else if (senderType == Childwindow.pictureBoxusercntlSelected.labelpageno.GetType())
             {
                 Childwindow.pictureBoxusercntlSelected.labelpageno = (Label)sender;
                 Childwindow.pictureBoxusercntlSelected = (Picboxwitlabelcontrol)Childwindow.pictureBoxusercntlSelected.labelpageno.Parent;
@@ -701,9 +693,7 @@ namespace SOLDARIA
 
             // Raises the panel that holds the flow layout so the selection state is painted above
             // sibling panels.
-            Control temp1 = (Control)(child.flowLayoutPanel1.Parent);
-            Type t = temp1.GetType();
-            temp1.BringToFront();
+            child.flowLayoutPanel1.Parent.BringToFront();
 
             child.imageselectedvar = true;
 
