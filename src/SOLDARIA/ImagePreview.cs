@@ -107,35 +107,20 @@ namespace SOLDARIA
             m_sCurrentDirectoryPath = System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
             m_sCurrentDirectoryPath = String.Format("{0}\\{1}", m_sCurrentDirectoryPath, "LNR_STRINGS.ini");
 
-            string sLocVal = "";
-            sLocVal = IniReadValue("STRINGS", "IDS_PREVIOUS_PAGE", "Previous Page");
-            Previous.Text = sLocVal;
-            sLocVal = IniReadValue("STRINGS", "IDS_NEXT_PAGE", "Next Page");
-            Next.Text = sLocVal;
-            sLocVal = IniReadValue("STRINGS", "IDS_PREVIOUS_PAGE", "Previous Page");
-            Previous.Text = sLocVal;
-            sLocVal = IniReadValue("STRINGS", "IDS_ROTATE_90_DEGREES_CLOCKWISE", "Rotate 90 degrees Clockwise");
-            Rotate90Clock.Text = sLocVal;
-            sLocVal = IniReadValue("STRINGS", "IDS_ROTATE_90_DEGREES_ANTI", "Rotate 90 degrees Anti-Clockwise");
-            Rotate90AntiClock.Text = sLocVal;
-            sLocVal = IniReadValue("STRINGS", "IDS_TILT_SKEW", "Tilt / Skew");
-            DeskewImage.Text = sLocVal;
-            sLocVal = IniReadValue("STRINGS", "IDS_FLIP", "Flip");
-            Flip.Text = sLocVal;
-            sLocVal = IniReadValue("STRINGS", "IDS_MIRROR", "Mirror");
-            Mirror.Text = sLocVal;
-            sLocVal = IniReadValue("STRINGS", "IDS_ZOOM_IN", "Zoom In");
-            ZoomIn.Text = sLocVal;
-            sLocVal = IniReadValue("STRINGS", "IDS_ZOOM_OUT", "Zoom Out");
-            ZoomOut.Text = sLocVal;
-            sLocVal = IniReadValue("STRINGS", "IDS_FIT_TO_WIDTH", "Fit to Width");
-            FitToWidth.Text = sLocVal;
-            sLocVal = IniReadValue("STRINGS", "IDS_BEST_FIT", "Best Fit");
-            BestFit.Text = sLocVal;
-            sLocVal = IniReadValue("STRINGS", "IDS_EDIT_PAGE", "Edit Page");
-            EditPage.Text = sLocVal;
-            sLocVal = IniReadValue("STRINGS", "IDS_DELETE_PAGE", "Delete Page");
-            DeletePage.Text = sLocVal;
+            Previous.Text = IniReadValue("STRINGS", "IDS_PREVIOUS_PAGE", "Previous Page");
+            Next.Text = IniReadValue("STRINGS", "IDS_NEXT_PAGE", "Next Page");
+            Previous.Text = IniReadValue("STRINGS", "IDS_PREVIOUS_PAGE", "Previous Page");
+            Rotate90Clock.Text = IniReadValue("STRINGS", "IDS_ROTATE_90_DEGREES_CLOCKWISE", "Rotate 90 degrees Clockwise");
+            Rotate90AntiClock.Text = IniReadValue("STRINGS", "IDS_ROTATE_90_DEGREES_ANTI", "Rotate 90 degrees Anti-Clockwise");
+            DeskewImage.Text = IniReadValue("STRINGS", "IDS_TILT_SKEW", "Tilt / Skew");
+            Flip.Text = IniReadValue("STRINGS", "IDS_FLIP", "Flip");
+            Mirror.Text = IniReadValue("STRINGS", "IDS_MIRROR", "Mirror");
+            ZoomIn.Text = IniReadValue("STRINGS", "IDS_ZOOM_IN", "Zoom In");
+            ZoomOut.Text = IniReadValue("STRINGS", "IDS_ZOOM_OUT", "Zoom Out");
+            FitToWidth.Text = IniReadValue("STRINGS", "IDS_FIT_TO_WIDTH", "Fit to Width");
+            BestFit.Text = IniReadValue("STRINGS", "IDS_BEST_FIT", "Best Fit");
+            EditPage.Text = IniReadValue("STRINGS", "IDS_EDIT_PAGE", "Edit Page");
+            DeletePage.Text = IniReadValue("STRINGS", "IDS_DELETE_PAGE", "Delete Page");
 
             return false;
         }
@@ -184,8 +169,7 @@ namespace SOLDARIA
             string sLocVal = IniReadValue("STRINGS", "IDS_PAGE_OF_PAGE", "Page {0} of {1}");
             sLocVal = string.Format(sLocVal, m_nSelectedImageId, m_nTotalImages);
             sLocVal = String.Format("[{0}]", sLocVal);
-            string sFormText = sFormNAME + sLocVal;
-            this.Text = sFormText;
+            this.Text = sFormNAME + sLocVal;
 
         }
 
@@ -235,7 +219,7 @@ namespace SOLDARIA
             PictureBox_png.SizeMode = PictureBoxSizeMode.StretchImage;
             PictureBox_png.Location = new Point(m_rZoomRect.X, m_rZoomRect.Y);
             PictureBox_png.Size = new Size(m_rZoomRect.Width, m_rZoomRect.Height);
-            PictureBox_png.Image = (Image)imageHandler.CurrentBitmap; 
+            PictureBox_png.Image = imageHandler.CurrentBitmap; 
             
         }
 
@@ -246,12 +230,12 @@ namespace SOLDARIA
                 PictureBox_png.SizeMode = PictureBoxSizeMode.StretchImage;
                 PictureBox_png.Size = new Size(m_rZoomRect.Width, m_rZoomRect.Height);
                 PictureBox_png.Location = new Point(m_rZoomRect.X, m_rZoomRect.Y);
-                PictureBox_png.Image = (Image)imageHandler.CurrentBitmap;
+                PictureBox_png.Image = imageHandler.CurrentBitmap;
                 PictureBox_png.SendToBack();
             }
             catch (Exception ex)
             {
-                MessageBox.Show(ex.Message.ToString(), "RALVIRIX TWAIN Scan Editor", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                MessageBox.Show(ex.Message, "RALVIRIX TWAIN Scan Editor", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 
@@ -289,7 +273,7 @@ namespace SOLDARIA
             catch (System.Exception ex)
             {
 
-                MessageBox.Show("ReLoadPictureBox " + ex.Message.ToString(), "RALVIRIX TWAIN Scan Editor", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                MessageBox.Show("ReLoadPictureBox " + ex.Message, "RALVIRIX TWAIN Scan Editor", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 
@@ -327,8 +311,8 @@ namespace SOLDARIA
             picHeight = this.ClientSize.Height - ToolStrip.Height;
             width = imageHandler.CurrentBitmap.Width;
             height = imageHandler.CurrentBitmap.Height;
-            xRatio = (float)(picWidth / width);
-            yRatio = (float)(picHeight / height);
+            xRatio = picWidth / width;
+            yRatio = picHeight / height;
 
             // A page smaller than the area is shown at native size and centred. For example,
             // 400x300 in 626x513 sits at 113,106.
@@ -405,7 +389,7 @@ namespace SOLDARIA
 
               SetBestFitRectPoints();
               int difWidth = Panel_PicBox.Width - m_rZoomRect.Width;
-              float ratio = (float)Panel_PicBox.Width / (float)m_rZoomRect.Width;
+              float ratio = (float)Panel_PicBox.Width / m_rZoomRect.Width;
               float newHeight = (ratio * m_rZoomRect.Height);
               float difHeight = newHeight - m_rZoomRect.Height;
               difHeight /= 2.0f;
@@ -557,7 +541,7 @@ namespace SOLDARIA
             }
             catch (System.Exception ex)
             {
-                MessageBox.Show(ex.Message.ToString(), "RALVIRIX TWAIN Scan Editor", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                MessageBox.Show(ex.Message, "RALVIRIX TWAIN Scan Editor", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
 
         }
@@ -774,8 +758,7 @@ namespace SOLDARIA
                 string sLocVal = IniReadValue("STRINGS", "IDS_PAGE_OF_PAGE", "Page {0} of {1}");
                 sLocVal = string.Format(sLocVal, m_nSelectedImageId, m_nTotalImages);
                 sLocVal = String.Format("[{0}]", sLocVal);
-                string sFormText = m_sParentFormName + sLocVal;
-                this.Text = sFormText;
+                this.Text = m_sParentFormName + sLocVal;
             }
 
             imageHandler.CurrentBitmap.Dispose();
@@ -845,8 +828,7 @@ namespace SOLDARIA
                 string sLocVal = IniReadValue("STRINGS", "IDS_PAGE_OF_PAGE", "Page {0} of {1}");
                 sLocVal = string.Format(sLocVal, m_nSelectedImageId, m_nTotalImages);
                 sLocVal = String.Format("[{0}]", sLocVal);
-                string sFormText = m_sParentFormName + sLocVal;
-                this.Text = sFormText;
+                this.Text = m_sParentFormName + sLocVal;
             }
             m_bDeleteImageFlag = false;
             // Unlike Next_Click, this is set to the page now shown.
@@ -895,9 +877,7 @@ namespace SOLDARIA
             GC.Collect();
             GC.WaitForPendingFinalizers();
             GC.Collect();
-            string param = null;
-            string value1 = m_lSelectionPictureBoxusercntl.picbox.ImageLocation;
-            m_sFilePath = value1.Replace(".thumb", ".png");
+            m_sFilePath = m_lSelectionPictureBoxusercntl.picbox.ImageLocation.Replace(".thumb", ".png");
 
             // The counter makes each edit in a session use its own temp name in the workspace
             // folder, such as 3_WIL_temp_1.png and then _2. A copy still open in an editor is then
@@ -907,8 +887,7 @@ namespace SOLDARIA
             File.Copy(m_sFilePath, m_sTempFilePath, true);
             m_nNewProcessCount++;
 
-            param = String.Format("{0}", m_sTempFilePath);
-            param = String.Format("\"{0}\"", param);
+            string param = String.Format("\"{0}\"", m_sTempFilePath);
 
             Process proc = new Process();
             try
@@ -932,7 +911,7 @@ namespace SOLDARIA
             }
             catch (System.Exception ex)
             {
-                MessageBox.Show(this, ex.Message.ToString(), proc.StartInfo.FileName.ToString(), MessageBoxButtons.OK, MessageBoxIcon.Error);
+                MessageBox.Show(this, ex.Message, proc.StartInfo.FileName, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
             }
 
@@ -962,10 +941,9 @@ namespace SOLDARIA
                     {
                         {
                            
-                            String sLocVal = "";
-                            sLocVal = IniReadValue("STRINGS", "IDS_IMAGE_FILE_CHANGED", "This image file has been changed by another program.Do you want to load the modified version?");
+                            String sLocVal = IniReadValue("STRINGS", "IDS_IMAGE_FILE_CHANGED", "This image file has been changed by another program.Do you want to load the modified version?");
 
-                            string nFilename = Path.GetFileNameWithoutExtension(sFilePath.ToString());
+                            string nFilename = Path.GetFileNameWithoutExtension(sFilePath);
                             // The first '_'-separated part of the page file name is read as the
                             // page number. It is compared with the number that names the thumbnail
                             // of the page shown now.
@@ -1101,8 +1079,7 @@ namespace SOLDARIA
 
         void DeletePage_Click(object sender, EventArgs e)
         {
-            String sLocVal = "";
-            sLocVal = IniReadValue("STRINGS", "IDS_IP_DELETE_PAGE", "Are you sure you want to delete this page?");
+            String sLocVal = IniReadValue("STRINGS", "IDS_IP_DELETE_PAGE", "Are you sure you want to delete this page?");
             if (MessageBox.Show(sLocVal, "RALVIRIX TWAIN Scan Editor", MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == DialogResult.Yes)
             {
 
@@ -1155,8 +1132,7 @@ namespace SOLDARIA
             string sLocVal = IniReadValue("STRINGS", "IDS_PAGE_OF_PAGE", "Page {0} of {1}");
             sLocVal = string.Format(sLocVal, m_nSelectedImageId, m_nTotalImages);
             sLocVal = String.Format("[{0}]", sLocVal);
-            string sFormText = m_sParentFormName + sLocVal;
-            this.Text = sFormText;
+            this.Text = m_sParentFormName + sLocVal;
 
              m_bDeleteImageFlag = false;
             m_nModifiedImageId = m_nSelectedImageId;
@@ -1330,11 +1306,8 @@ namespace SOLDARIA
         void ZoomOut_Click(object sender, EventArgs e)
         {
             m_bZoomInOut = true;
-            float xw = 0;
-            float yh = 0;
-
-            xw = m_rZoomRect.Width * 0.05f;
-            yh = m_rZoomRect.Height * 0.05f;
+            float xw = m_rZoomRect.Width * 0.05f;
+            float yh = m_rZoomRect.Height * 0.05f;
 
             m_nZoomInCount--;
             m_nZoomOutCount++;
@@ -1425,8 +1398,7 @@ namespace SOLDARIA
                 pt.Y = (y - vr.Height) >> 1;
             }
 
-            System.Drawing.Point pp = new System.Drawing.Point(pt.X, pt.Y);
-            Panel_PicBox.AutoScrollPosition = pp;
+            Panel_PicBox.AutoScrollPosition = pt;
 
         }
 
@@ -1510,12 +1482,12 @@ namespace SOLDARIA
                 int PicBoxWidth = m_lInfoImages[nselectedID - 1].picbox.Width - 8;
                 int PicBoxHeight = m_lInfoImages[nselectedID - 1].picbox.Height - 8;
 
-                double RatioWdth = (double)PicBoxWidth / (double)OriImageWidth;
-                double RatioHght = (double)PicBoxHeight / (double)OriImageHeight;
+                double RatioWdth = (double)PicBoxWidth / OriImageWidth;
+                double RatioHght = (double)PicBoxHeight / OriImageHeight;
 
                 double MaxRatioUsed = RatioWdth <= RatioHght ? RatioWdth : RatioHght;
-                OriImageWidth = ((int)(MaxRatioUsed * (OriImageWidth)) == 0) ? 1 : (((int)(MaxRatioUsed * (OriImageWidth))));
-                OriImageHeight = ((int)(MaxRatioUsed * (OriImageHeight)) == 0) ? 1 : (((int)(MaxRatioUsed * (OriImageHeight))));
+                OriImageWidth = ((int)(MaxRatioUsed * OriImageWidth) == 0) ? 1 : (int)(MaxRatioUsed * OriImageWidth);
+                OriImageHeight = ((int)(MaxRatioUsed * OriImageHeight) == 0) ? 1 : (int)(MaxRatioUsed * OriImageHeight);
 
                 resizeimg = bitmap.GetThumbnailImage(OriImageWidth, OriImageHeight, new Image.GetThumbnailImageAbort(delegate { return false; }), IntPtr.Zero);
                 // Saved under a temporary name and then moved over the old thumbnail. Collecting
@@ -1640,13 +1612,6 @@ namespace SOLDARIA
                 return;
             }
 
-            Rectangle vr = Panel_PicBox.ClientRectangle;
-            Point pt = Panel_PicBox.AutoScrollPosition;
-            if (vr.Width < PictureBox_png.Width)
-            {
-                pt.X = (PictureBox_png.Width - vr.Width) >> 1;
-            }
-
             // AutoScrollPosition reads back negative offsets but takes positive ones when set,
             // hence the negations. A wheel notch of +120 scrolls up by 60 pixels and -120 scrolls
             // down by 60.
@@ -1669,11 +1634,7 @@ namespace SOLDARIA
             if (e.Button == MouseButtons.Left)
             {
 
-                Point pt;
-
-                Point tempMouse = e.Location;
-
-                pt = new System.Drawing.Point(tempMouse.X - this.mouseDown.X,
+                Point pt = new Point(e.Location.X - this.mouseDown.X,
                     e.Location.Y - this.mouseDown.Y);
 
                 // Each move adds the drag distance from the press point to the scroll offset in
@@ -1690,8 +1651,7 @@ namespace SOLDARIA
         {
             m_bMouseClick = true;
 
-            MouseEventArgs evnt = e as MouseEventArgs;
-            mouseDown = evnt.Location;
+            mouseDown = e.Location;
                             
             // The hand cursor shows only when the box is larger than the view and can be dragged.
             if (((PictureBox_png.Width > this.ClientSize.Width) || (PictureBox_png.Height > this.ClientSize.Height - ToolStrip.Height)))
@@ -1701,10 +1661,10 @@ namespace SOLDARIA
             }
 
 
-            if (evnt.Button == MouseButtons.Left && (m_bMouseClick == false))
+            if (e.Button == MouseButtons.Left && (m_bMouseClick == false))
             {
                 m_bMouseClick = true;
-                mouseDown = evnt.Location;
+                mouseDown = e.Location;
             }
 
 
