@@ -57,7 +57,7 @@ namespace SOLDARIA
         public List<Picboxwitlabelcontrol> m_lInfoImages;
         public Picboxwitlabelcontrol m_lSelectionPictureBoxusercntl;
 
-        bool m_nUPDATEDStatus = false;
+        bool m_bUpdatedStatus = false;
         ImageHandler imageHandler = new ImageHandler();
 
         public event EventHandler DataAvailable;
@@ -76,9 +76,9 @@ namespace SOLDARIA
         bool m_bIsImageSave = false;
         int m_DeskewCount = 0;
         bool m_bIsCloseForm = false;
-        System.String m_sCurrentDirectoryPath;
+        string m_sIniFilePath;
 
-        bool m_bISfitTOwidth = false;
+        bool m_bIsFitToWidth = false;
         int m_nPicBoxTopval;
         int m_nPicBoxLeftval;
 
@@ -104,8 +104,8 @@ namespace SOLDARIA
         /// </summary>
         bool LoadLocStringVal()
         {
-            m_sCurrentDirectoryPath = System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
-            m_sCurrentDirectoryPath = String.Format("{0}\\{1}", m_sCurrentDirectoryPath, "LNR_STRINGS.ini");
+            m_sIniFilePath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
+            m_sIniFilePath = String.Format("{0}\\{1}", m_sIniFilePath, "LNR_STRINGS.ini");
 
             Previous.Text = IniReadValue("STRINGS", "IDS_PREVIOUS_PAGE", "Previous Page");
             Next.Text = IniReadValue("STRINGS", "IDS_NEXT_PAGE", "Next Page");
@@ -132,7 +132,7 @@ namespace SOLDARIA
         public string IniReadValue(string Section, string Key , string sDefaultVal)
         {
             StringBuilder temp = new StringBuilder("", 50000);
-            InitINIFile.GetPrivateProfileString(Section, Key, sDefaultVal, temp, temp.MaxCapacity, m_sCurrentDirectoryPath);
+            InitINIFile.GetPrivateProfileString(Section, Key, sDefaultVal, temp, temp.MaxCapacity, m_sIniFilePath);
 
             return temp.ToString();
 
@@ -159,17 +159,17 @@ namespace SOLDARIA
         /// Must be called before SetPreviewImage. For example, page 2 of 5 appends "[Page 2 of 5]"
         /// to the form name.
         /// </summary>
-        public void WorkSpaceDetails(String filename, int nSelectedImageId, string sFormNAME, List<Picboxwitlabelcontrol> listOfusercntl)
+        public void WorkSpaceDetails(String filename, int nSelectedImageId, string sFormName, List<Picboxwitlabelcontrol> listOfusercntl)
         {
             m_sImagesFolderPath = filename;
             m_nTotalImages = listOfusercntl.Count;
             m_nModifiedImageId =  m_nSelectedImageId = nSelectedImageId;
-            m_sParentFormName = sFormNAME;
+            m_sParentFormName = sFormName;
             m_lInfoImages = listOfusercntl;
             string sLocVal = IniReadValue("STRINGS", "IDS_PAGE_OF_PAGE", "Page {0} of {1}");
             sLocVal = string.Format(sLocVal, m_nSelectedImageId, m_nTotalImages);
             sLocVal = String.Format("[{0}]", sLocVal);
-            this.Text = sFormNAME + sLocVal;
+            this.Text = sFormName + sLocVal;
 
         }
 
@@ -192,9 +192,9 @@ namespace SOLDARIA
             LoadPictureBox();
             // m_rOriPicBoxRect holds the page's pixel size. The zoom limits (1.84/1.85 and
             // 0.15/0.1 times) are measured against it.
-            Bitmap Bitmap_1 = (Bitmap)Bitmap.FromFile(imageHandler.BitmapPath);
-            m_rOriPicBoxRect.Size = Bitmap_1.Size;
-            Bitmap_1.Dispose();
+            Bitmap fileBitmap = (Bitmap)Bitmap.FromFile(imageHandler.BitmapPath);
+            m_rOriPicBoxRect.Size = fileBitmap.Size;
+            fileBitmap.Dispose();
         }
 
         /// <summary>
@@ -405,7 +405,7 @@ namespace SOLDARIA
               }
 
               PictureBox_png.SendToBack();
-              m_bISfitTOwidth = true;
+              m_bIsFitToWidth = true;
     
          }
 
@@ -417,10 +417,10 @@ namespace SOLDARIA
         void Rotate90Clock_Click(object sender, EventArgs e)
         {
             imageHandler.RotateFlip(RotateFlipType.Rotate90FlipNone);
-            UpdateRotadedImage();
+            UpdateRotatedImage();
         }
 
-        void UpdateRotadedImage()
+        void UpdateRotatedImage()
         {
             m_bImageModified = true;
             m_bEditedImage = false;
@@ -453,7 +453,7 @@ namespace SOLDARIA
         void Rotate90AntiClock_Click(object sender, EventArgs e)
         {
             imageHandler.RotateFlip(RotateFlipType.Rotate270FlipNone);
-            UpdateRotadedImage();
+            UpdateRotatedImage();
         }
 
         void Flip_Click(object sender, EventArgs e)
@@ -509,7 +509,7 @@ namespace SOLDARIA
 
                     m_bIsMiniMized = false;
                     this.ToolStrip.Width = this.ClientSize.Width - 2;
-                    if (m_bISfitTOwidth)
+                    if (m_bIsFitToWidth)
                     {
                         Panel_PicBox.AutoScrollPosition = new Point(0, 0);
                         SetFitWidthRectPoints();
@@ -529,7 +529,7 @@ namespace SOLDARIA
                     ResizeAfterMaximize();
                     m_bIsMiniMized = false;
                     this.ToolStrip.Width = this.ClientSize.Width - 3;
-                    if (m_bISfitTOwidth)
+                    if (m_bIsFitToWidth)
                     {
                         Panel_PicBox.AutoScrollPosition = new Point(0, 0);
                         SetFitWidthRectPoints();
@@ -553,14 +553,14 @@ namespace SOLDARIA
         /// </summary>
         void ResizeAfterMaximize()
         {
-            if (m_bISfitTOwidth)
+            if (m_bIsFitToWidth)
             {
                 SetFitWidthRectPoints();
                 LoadPictureBox();
                 return;
             }
 
-            if (((m_nZoomInCount > 0) || (m_nZoomOutCount > 0) || m_bISfitTOwidth))
+            if (((m_nZoomInCount > 0) || (m_nZoomOutCount > 0) || m_bIsFitToWidth))
             {
                 Panel_PicBox.AutoScrollPosition = new Point(0, 0);
                 RetainImageSizeAfterMaximize();
@@ -608,9 +608,9 @@ namespace SOLDARIA
             ResetZoomProperties();
             // The reference size comes from the file on disk through a throwaway Bitmap. Disposing
             // it at once releases its lock on the file.
-            Bitmap Bitmap_1 = (Bitmap)Bitmap.FromFile(imageHandler.BitmapPath);
-            m_rOriPicBoxRect.Size = Bitmap_1.Size;
-            Bitmap_1.Dispose();
+            Bitmap fileBitmap = (Bitmap)Bitmap.FromFile(imageHandler.BitmapPath);
+            m_rOriPicBoxRect.Size = fileBitmap.Size;
+            fileBitmap.Dispose();
         
             imageHandler.CurrentBitmap = (Bitmap)PictureBox_png.Image;
 
@@ -691,9 +691,9 @@ namespace SOLDARIA
                 Panel_PicBox.AutoScrollPosition = new Point(0, 0);
                 SetBestFitRectPoints();
                 LoadPictureBox();
-                Bitmap Bitmap_1 = (Bitmap)Bitmap.FromFile(imageHandler.BitmapPath);
-                m_rOriPicBoxRect.Size = Bitmap_1.Size;
-                Bitmap_1.Dispose();
+                Bitmap fileBitmap = (Bitmap)Bitmap.FromFile(imageHandler.BitmapPath);
+                m_rOriPicBoxRect.Size = fileBitmap.Size;
+                fileBitmap.Dispose();
             }
             
         }
@@ -704,7 +704,7 @@ namespace SOLDARIA
         /// </summary>
         void Next_Click(object sender, EventArgs e)
         {
-            if (m_bImageModified == true || m_bISfitTOwidth == true)
+            if (m_bImageModified == true || m_bIsFitToWidth == true)
             {
                 if (m_DeskewCount > 0)
                 {
@@ -772,19 +772,19 @@ namespace SOLDARIA
              ResetPicBoxProperties();
              SetBestFitRectPoints();
              LoadSelectedImage();
-            Bitmap Bitmap_1 = (Bitmap)Bitmap.FromFile(imageHandler.BitmapPath);
-            m_rOriPicBoxRect.Size = Bitmap_1.Size;
-            Bitmap_1.Dispose();
+            Bitmap fileBitmap = (Bitmap)Bitmap.FromFile(imageHandler.BitmapPath);
+            m_rOriPicBoxRect.Size = fileBitmap.Size;
+            fileBitmap.Dispose();
             IsDeskewConfirmationAsked = false;
             // The minimum-zoom lock and fit-to-width state belong to one page and are cleared on
             // every page change.
-            m_nIsA3Size = false;
-            m_bISfitTOwidth = false;
+            m_bIsMinZoom = false;
+            m_bIsFitToWidth = false;
 
         }
         void Previous_Click(object sender, EventArgs e)
         {
-            if (m_bImageModified == true || m_bISfitTOwidth == true)
+            if (m_bImageModified == true || m_bIsFitToWidth == true)
             {
                 if (m_DeskewCount > 0)
                 {
@@ -846,13 +846,13 @@ namespace SOLDARIA
              ResetPicBoxProperties();
              SetBestFitRectPoints();
              LoadSelectedImage();
-            Bitmap Bitmap_1 = (Bitmap)Bitmap.FromFile(imageHandler.BitmapPath);
-            m_rOriPicBoxRect.Size = Bitmap_1.Size;
-            Bitmap_1.Dispose();
+            Bitmap fileBitmap = (Bitmap)Bitmap.FromFile(imageHandler.BitmapPath);
+            m_rOriPicBoxRect.Size = fileBitmap.Size;
+            fileBitmap.Dispose();
             PictureBox_png.Refresh();
             IsDeskewConfirmationAsked = false;
-            m_nIsA3Size = false;
-            m_bISfitTOwidth = false;
+            m_bIsMinZoom = false;
+            m_bIsFitToWidth = false;
         }
 
         void EditPagePaint(object sender, EventArgs e)
@@ -864,7 +864,7 @@ namespace SOLDARIA
         {
             // Pending rotations or fits are written first, so the editor opens the page as
             // currently shown.
-            if ((m_bImageModified == true) || (m_bISfitTOwidth == true))
+            if ((m_bImageModified == true) || (m_bIsFitToWidth == true))
             {
                 UpdateThumbImage();
             }
@@ -943,17 +943,17 @@ namespace SOLDARIA
                            
                             String sLocVal = IniReadValue("STRINGS", "IDS_IMAGE_FILE_CHANGED", "This image file has been changed by another program.Do you want to load the modified version?");
 
-                            string nFilename = Path.GetFileNameWithoutExtension(sFilePath);
+                            string sPageFileName = Path.GetFileNameWithoutExtension(sFilePath);
                             // The first '_'-separated part of the page file name is read as the
                             // page number. It is compared with the number that names the thumbnail
                             // of the page shown now.
-                            string[] m_nFile = nFilename.Split('_');
+                            string[] sFileNameParts = sPageFileName.Split('_');
                             
-                            if (Convert.ToInt32(m_nFile[0]) == Convert.ToInt32(Path.GetFileNameWithoutExtension(m_lInfoImages[m_nSelectedImageId - 1].picbox.ImageLocation)))
+                            if (Convert.ToInt32(sFileNameParts[0]) == Convert.ToInt32(Path.GetFileNameWithoutExtension(m_lInfoImages[m_nSelectedImageId - 1].picbox.ImageLocation)))
                             {
                                 // CheckForDeletedFiles returns true while the page number is still
                                 // present in the list.
-                                if (CheckForDeletedFiles(Convert.ToInt32(m_nFile[0])) == true)
+                                if (CheckForDeletedFiles(Convert.ToInt32(sFileNameParts[0])) == true)
                                 {
                                     if (MessageBox.Show(this, sLocVal, "RALVIRIX TWAIN Scan Editor", MessageBoxButtons.YesNo, MessageBoxIcon.Information) == DialogResult.No)
                                         return;
@@ -961,7 +961,7 @@ namespace SOLDARIA
                             }
                             else
                             {
-                                if (CheckForDeletedFiles(Convert.ToInt32(m_nFile[0])) == true)
+                                if (CheckForDeletedFiles(Convert.ToInt32(sFileNameParts[0])) == true)
                                 {
                                     if (MessageBox.Show(this, sLocVal, "RALVIRIX TWAIN Scan Editor", MessageBoxButtons.YesNo, MessageBoxIcon.Information) == DialogResult.No)
                                         return;
@@ -990,7 +990,7 @@ namespace SOLDARIA
                             }
 
                             this.Cursor = Cursors.WaitCursor;
-                            if (Convert.ToInt32(m_nFile[0]) == Convert.ToInt32(Path.GetFileNameWithoutExtension(m_lInfoImages[nSelectedImageId - 1].picbox.ImageLocation)))
+                            if (Convert.ToInt32(sFileNameParts[0]) == Convert.ToInt32(Path.GetFileNameWithoutExtension(m_lInfoImages[nSelectedImageId - 1].picbox.ImageLocation)))
                             {
                                 myProcess_Exited(sFileName.ToString(), sFilePath);
                             }
@@ -1165,7 +1165,7 @@ namespace SOLDARIA
                 GC.WaitForPendingFinalizers();
                 GC.Collect();
                 m_bImageModified = false;
-                m_bISfitTOwidth = false;
+                m_bIsFitToWidth = false;
                 imageHandler.CurrentBitmap.Dispose();
                 if (imageHandler.BitmapBeforeProcessing != null)
                 {
@@ -1190,7 +1190,7 @@ namespace SOLDARIA
             m_bBestFitWidth = true;
             m_bEditedImage = false;
             m_bImageModified = true;
-            m_bISfitTOwidth = false;
+            m_bIsFitToWidth = false;
         }
 
         void FitToWidth_Click(object sender, EventArgs e)
@@ -1215,7 +1215,7 @@ namespace SOLDARIA
             m_bBestFitWidth = true;
             m_bImageModified = false;
             m_bEditedImage = false;
-            m_bISfitTOwidth = true;
+            m_bIsFitToWidth = true;
         }
 
         /// <summary>
@@ -1239,7 +1239,7 @@ namespace SOLDARIA
         /// </summary>
         void ZoomIn_Click(object sender, EventArgs e)
         {
-            if (IsRigthKeyPressed || IsRigthKeyPressed || IsUpKeyPressed || IsDownKeyPressed)
+            if (IsLeftKeyPressed || IsRightKeyPressed || IsUpKeyPressed || IsDownKeyPressed)
             {
                 return;
             }
@@ -1265,13 +1265,13 @@ namespace SOLDARIA
             // to 1.85 times instead and leaves that mode.
             if (PictureBox_png.Width >= m_rOriPicBoxRect.Width * 1.84 || PictureBox_png.Height >= m_rOriPicBoxRect.Height * 1.84)
             {
-                if (m_bISfitTOwidth)
+                if (m_bIsFitToWidth)
                 {
                     m_rZoomRect.Width = (int)(m_rOriPicBoxRect.Width * 1.85);
                     m_rZoomRect.Height = (int)(m_rOriPicBoxRect.Height * 1.85);
                     m_rZoomRect.X = (ClientSize.Width - m_rZoomRect.Width) / 2;
                     m_rZoomRect.Y = (ClientSize.Height - m_rZoomRect.Height - ToolStrip.Height) / 2;
-                    m_bISfitTOwidth = false;
+                    m_bIsFitToWidth = false;
                 }
                 else
                 {
@@ -1312,13 +1312,13 @@ namespace SOLDARIA
             m_nZoomInCount--;
             m_nZoomOutCount++;
             // Below 15% of the page size, the box snaps to 10% and is centred. If that still
-            // cannot be centred, it is pinned at 0 and m_nIsA3Size blocks further zoom-out until a
+            // cannot be centred, it is pinned at 0 and m_bIsMinZoom blocks further zoom-out until a
             // normal step or a page change clears it.
             if (PictureBox_png.Width < (m_rOriPicBoxRect.Width * 0.15) || PictureBox_png.Height < (m_rOriPicBoxRect.Height * 0.15))
             {
                 if (PictureBox_png.Width < (m_rOriPicBoxRect.Width * 0.9) || PictureBox_png.Height < (m_rOriPicBoxRect.Height * 0.9))
                 {
-                    if (m_nIsA3Size)
+                    if (m_bIsMinZoom)
                     {
                         return;
                     }
@@ -1338,7 +1338,7 @@ namespace SOLDARIA
                             PictureBox_png.Top = 0;
                             m_rZoomRect.Y = 0;
                         }
-                        m_nIsA3Size = true;
+                        m_bIsMinZoom = true;
                     }
                 }
                 else
@@ -1349,7 +1349,7 @@ namespace SOLDARIA
             else
             {
                 m_rZoomRect.Inflate(-(int)xw, -(int)yh);
-                m_nIsA3Size = false;
+                m_bIsMinZoom = false;
             }
             if (PictureBox_png.Width > Panel_PicBox.Width)
             {
@@ -1440,7 +1440,7 @@ namespace SOLDARIA
             sSaveFilePath = String.Format("{0}\\{1}_{2}", m_sImagesFolderPath,
                 m_lSelectionPictureBoxusercntl.labelpageno.Text, ".thumb");
             imageHandler.Savethumbimage(filepath, sSaveFilePath, m_lSelectionPictureBoxusercntl);
-            m_nUPDATEDStatus = true;
+            m_bUpdatedStatus = true;
             ISThumbImageUpdated(null);
         }
 
@@ -1448,15 +1448,15 @@ namespace SOLDARIA
         /// Order matters. The thumbnail is built from the temp file while it still exists, then the
         /// old page file is deleted and the temp file moved into its place.
         /// </summary>
-        void UpdateEditedImage(int nSelectedID, String sTempFilePath, String sFilePath, String nDef)
+        void UpdateEditedImage(int nSelectedID, String sTempFilePath, String sFilePath, String sThumbName)
         {
-            SavethumbModifiedimage(nSelectedID, sFilePath, sTempFilePath, nDef);
+            SavethumbModifiedimage(nSelectedID, sFilePath, sTempFilePath, sThumbName);
             string sPath = sFilePath.Replace(".thumb", ".png");
             File.Delete(sPath);
-            m_nUPDATEDStatus = true;
+            m_bUpdatedStatus = true;
             ISThumbImageUpdated(null);
             File.Move(sTempFilePath, sPath);
-            m_nUPDATEDStatus = true;
+            m_bUpdatedStatus = true;
             ISThumbImageUpdated(null);
         }
 
@@ -1466,7 +1466,7 @@ namespace SOLDARIA
         /// a 150x200 box gives ratios 0.75 and 0.707, so the thumbnail is 141x200. A side that
         /// rounds to 0 becomes 1.
         /// </summary>
-        public void SavethumbModifiedimage(int nselectedID, String saveFilePath, String tempFilePath, string str)
+        public void SavethumbModifiedimage(int nselectedID, String saveFilePath, String tempFilePath, string sThumbName)
         {
 
             if (File.Exists(saveFilePath))
@@ -1474,7 +1474,7 @@ namespace SOLDARIA
                 Image resizeimg;
                 Bitmap bitmap = new Bitmap(tempFilePath);
                 String filepath = tempFilePath.Replace(".png", ".thumb");
-                saveFilePath = String.Format("{0}\\{1}{2}", m_sImagesFolderPath, str, ".thumb");
+                saveFilePath = String.Format("{0}\\{1}{2}", m_sImagesFolderPath, sThumbName, ".thumb");
 
                 int OriImageWidth = m_lInfoImages[nselectedID - 1].picbox.Image.Width;
                 int OriImageHeight = m_lInfoImages[nselectedID - 1].picbox.Image.Height;
@@ -1542,7 +1542,7 @@ namespace SOLDARIA
         void OnClosingForm(object sender, FormClosingEventArgs e)
         {
             m_bIsCloseForm = true;
-            if (m_bImageModified == true || m_bISfitTOwidth == true)
+            if (m_bImageModified == true || m_bIsFitToWidth == true)
             {
                 if (m_DeskewCount > 0)
                 {
@@ -2187,13 +2187,13 @@ namespace SOLDARIA
         private System.Windows.Forms.PictureBox PictureBox_png;
         private Panel Panel_PicBox;
         #endregion
-        bool IsLefKeyPressed = false;
-        bool IsRigthKeyPressed = false;
+        bool IsLeftKeyPressed = false;
+        bool IsRightKeyPressed = false;
         bool IsUpKeyPressed = false;
         bool IsDownKeyPressed = false;
 
         bool IsDeskewConfirmationAsked = false;
-        bool m_nIsA3Size = false;
+        bool m_bIsMinZoom = false;
 
     }
 }

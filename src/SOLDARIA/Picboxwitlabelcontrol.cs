@@ -34,7 +34,7 @@ namespace SOLDARIA
 
         public Label labelpageno;  //Stores label object
         private IntPtr ptrHnd;  //Stores pointer to the location
-        private string m_sCurrentDirectoryPath;  //Stores path of the current directory
+        private string m_sIniFilePath;  //Stores path of the current directory
         private static int nHeight = 0, nWidth = 0; //static varaible to store Height and Width of the user control
         /// <summary>
         /// Parameterless constructor does not touch any window's tile count; GetImageSelected and
@@ -87,8 +87,8 @@ namespace SOLDARIA
 
         public void LocalizeToOSLanguage()
         {
-            m_sCurrentDirectoryPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
-            m_sCurrentDirectoryPath = String.Format("{0}\\{1}", m_sCurrentDirectoryPath, "LNR_STRINGS.ini");
+            m_sIniFilePath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
+            m_sIniFilePath = String.Format("{0}\\{1}", m_sIniFilePath, "LNR_STRINGS.ini");
         }
         /// <summary>
         /// Orders tiles by numeric page number, so "10" sorts after "9"; an empty or non-numeric
