@@ -158,7 +158,7 @@ namespace SOLDARIA.Tests
         }
 
         [Fact]
-        public void DeSkrewTurnsATiltedPageLevelAndLeavesALevelPageAsItWas()
+        public void DeSkewTurnsATiltedPageLevelAndLeavesALevelPageAsItWas()
         {
             using (Workspace ws = new Workspace())
             {
@@ -166,14 +166,14 @@ namespace SOLDARIA.Tests
                 ws.WriteLinedPage(2, 0);
                 calleRen_SCAN_VIEWER.ImageHandler handler = new calleRen_SCAN_VIEWER.ImageHandler();
                 handler.CurrentBitmap = Load(ws.PagePath(1));
-                handler.DeSkrew(RotateFlipType.RotateNoneFlipX);
+                handler.DeSkew(RotateFlipType.RotateNoneFlipX);
                 Assert.InRange(Tilt(handler.CurrentBitmap), -0.5, 0.5);
                 Assert.Equal(new Size(600, 800), handler.CurrentBitmap.Size);
                 Assert.InRange(Tilt(handler.BitmapBeforeProcessing), 3.5, 4.5);
 
                 Bitmap level = Load(ws.PagePath(2));
                 handler.CurrentBitmap = level;
-                handler.DeSkrew(RotateFlipType.RotateNoneFlipX);
+                handler.DeSkew(RotateFlipType.RotateNoneFlipX);
                 Assert.Same(level, handler.BitmapBeforeProcessing);
                 for (int x = 0; x < 600; x += 7)
                 {

@@ -19,8 +19,8 @@ namespace SOLDARIA
         public static bool isDragged;  //A tile drag is under way
 
         public int numOfUserCtrl;  //Tiles counted against the page cap
-        public bool bExeception;  //Set when the last tile was refused by the cap
-        public bool slectallfromchild;
+        public bool bException;  //Set when the last tile was refused by the cap
+        public bool selectallfromchild;
         public bool selectallpasteover;
         public bool mouseEvent;
         public bool formevent;

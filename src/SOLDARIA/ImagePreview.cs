@@ -599,7 +599,7 @@ namespace SOLDARIA
             m_bImageModified = true;
             m_bEditedImage = false;
             this.Cursor = Cursors.WaitCursor;
-            imageHandler.DeSkrew(RotateFlipType.RotateNoneFlipX);
+            imageHandler.DeSkew(RotateFlipType.RotateNoneFlipX);
             Panel_PicBox.AutoScrollPosition = new Point(0, 0);
 
 

@@ -49,7 +49,7 @@ namespace SOLDARIA
 
         /// <summary>
         /// Enforces the per-window cap: with 150 tiles already counted, this throws before
-        /// InitializeComponent runs, and the window's bExeception flag tells the caller the tile
+        /// InitializeComponent runs, and the window's bException flag tells the caller the tile
         /// was refused. A successful build raises the count by one; Dispose lowers it again.
         /// </summary>
         public Picboxwitlabelcontrol(Childwindow child) //Constructor  
@@ -60,12 +60,12 @@ namespace SOLDARIA
             // text comes from the INI file with the English string as fallback.
             if (child.numOfUserCtrl >= 150)
             {
-                child.bExeception = true;
+                child.bException = true;
                 InitINIFile objInitINIValues = new InitINIFile();
                 throw new ScanAppException(objInitINIValues.IniReadValue("STRINGS", "IDS_MAX_PAGES", "Reached to maximum number of pages supported."));
 
             }
-            child.bExeception = false;
+            child.bException = false;
             child.numOfUserCtrl++;
             resources = new ComponentResourceManager(typeof(Picboxwitlabelcontrol));
             InitializeComponent();
@@ -274,7 +274,7 @@ namespace SOLDARIA
             }
             // A pending select-all is made concrete first, so the Ctrl branch below toggles a
             // single page out of a full list.
-            if (child.slectallfromchild)
+            if (child.selectallfromchild)
             {
                 child.selectedControls.Clear();
                 child.selectedControls.AddRange(child.listOfusercntl);
@@ -290,9 +290,9 @@ namespace SOLDARIA
             {
 
                 child.multiselect = true;
-                child.slectallfromchild = false;
+                child.selectallfromchild = false;
                 List<Picboxwitlabelcontrol> listofdatectrl;
-                bool SelctdimageunSelected = false;
+                bool SelectedImageUnselected = false;
                 listofdatectrl = child.GetElementsOfFlowLayout();
 
                 for (int index1 = 0; index1 < listofdatectrl.Count; index1++)
@@ -308,10 +308,10 @@ namespace SOLDARIA
                                 changeLabelShape(child.selectedControls[indexctrl].labelpageno);
                                 child.selectedControls.Remove(child.selectedControls[indexctrl]);
                                 Childwindow.index--;
-                                SelctdimageunSelected = true;
+                                SelectedImageUnselected = true;
                             }
                         }
-                        if (!SelctdimageunSelected)
+                        if (!SelectedImageUnselected)
                         {
                             child.selectedControls.Add(Childwindow.pictureBoxusercntlSelected);
                             child.selectedControls.Sort();
@@ -341,7 +341,7 @@ namespace SOLDARIA
             //Multi-select scanned images (shift key)
             else if (e.Button == MouseButtons.Left && Control.ModifierKeys == Keys.Shift)
             {
-                if (child.slectallfromchild)
+                if (child.selectallfromchild)
                 {
                     for (int indexctrl = 0; indexctrl < child.selectedControls.Count; indexctrl++)
                     {
@@ -358,14 +358,14 @@ namespace SOLDARIA
                 }
                 child.selectedControls.Clear();
                 child.multiselect = true;
-                child.slectallfromchild = false;
-                int LastseletedIndex = child.flowLayoutPanel1.Controls.GetChildIndex(Childwindow.pictureBoxusercntlSelected);
+                child.selectallfromchild = false;
+                int LastSelectedIndex = child.flowLayoutPanel1.Controls.GetChildIndex(Childwindow.pictureBoxusercntlSelected);
 
                 // For example, anchor 2 and click 5 select pages at indexes 2 to 5; anchor 5 and
                 // click 2 select 2 to 5 and then clear indexes 6 onward.
-                if (LastseletedIndex > child.firstClickIndex)
+                if (LastSelectedIndex > child.firstClickIndex)
                 {
-                    for (int indexctrl = child.firstClickIndex; indexctrl <= LastseletedIndex; indexctrl++)
+                    for (int indexctrl = child.firstClickIndex; indexctrl <= LastSelectedIndex; indexctrl++)
                     {
                         child.listOfusercntl[indexctrl].picbox.BackColor = SystemColors.Highlight;
                         SelLabelCtrl(child.listOfusercntl[indexctrl].labelpageno);
@@ -373,9 +373,9 @@ namespace SOLDARIA
                         child.selectedControls.Sort();
                     }
                 }
-                else if (LastseletedIndex < child.firstClickIndex)
+                else if (LastSelectedIndex < child.firstClickIndex)
                 {
-                    for (int indexctrl = LastseletedIndex; indexctrl <= child.firstClickIndex; indexctrl++)
+                    for (int indexctrl = LastSelectedIndex; indexctrl <= child.firstClickIndex; indexctrl++)
                     {
                         child.listOfusercntl[indexctrl].picbox.BackColor = SystemColors.Highlight;
                         SelLabelCtrl(child.listOfusercntl[indexctrl].labelpageno);
@@ -390,15 +390,15 @@ namespace SOLDARIA
                 }
                 else
                 {
-                    child.listOfusercntl[LastseletedIndex].picbox.BackColor = SystemColors.Highlight;
-                    SelLabelCtrl(child.listOfusercntl[LastseletedIndex].labelpageno);
-                    child.selectedControls.Add(child.listOfusercntl[LastseletedIndex]);
+                    child.listOfusercntl[LastSelectedIndex].picbox.BackColor = SystemColors.Highlight;
+                    SelLabelCtrl(child.listOfusercntl[LastSelectedIndex].labelpageno);
+                    child.selectedControls.Add(child.listOfusercntl[LastSelectedIndex]);
                     child.selectedControls.Sort();
                 }
                 child.imageselectedvar = true;
                 // The anchor stays put, so repeated Shift+clicks each range from the same first
                 // page.
-                child.LastkeyClickIndex = LastseletedIndex;
+                child.LastkeyClickIndex = LastSelectedIndex;
 
             }
             else if (Control.ModifierKeys == Keys.Up)
@@ -418,7 +418,7 @@ namespace SOLDARIA
             {
                 child.selectedControls.Clear();
                 child.multiselect = false;
-                child.slectallfromchild = false;
+                child.selectallfromchild = false;
                 for (int index1 = 0; index1 < listofdata.Count; index1++)
                 {
                     if (listofdata[index1].picbox.ImageLocation == Childwindow.pictureBoxusercntlSelected.picbox.ImageLocation)
@@ -538,7 +538,7 @@ namespace SOLDARIA
                 Childwindow.pictureBoxusercntlSelected = (Picboxwitlabelcontrol)Childwindow.pictureBoxusercntlSelected.labelpageno.Parent;
 
             }
-            bool allselect = child.slectallfromchild;
+            bool allselect = child.selectallfromchild;
             int index = 0;
             child.formevent = false;
             //Right Button click 
@@ -549,9 +549,9 @@ namespace SOLDARIA
                 {
                     // After the loop, multiselect reflects whether the pressed page matched any
                     // selected page; a match breaks out with the flag true.
-                    for (int indexselctedlist = 0; indexselctedlist < child.selectedControls.Count; indexselctedlist++)
+                    for (int indexselectedlist = 0; indexselectedlist < child.selectedControls.Count; indexselectedlist++)
                     {
-                        if (Childwindow.pictureBoxusercntlSelected.picbox.ImageLocation != child.selectedControls[indexselctedlist].picbox.ImageLocation)
+                        if (Childwindow.pictureBoxusercntlSelected.picbox.ImageLocation != child.selectedControls[indexselectedlist].picbox.ImageLocation)
                         {
                             child.multiselect = false;
                         }
@@ -564,13 +564,13 @@ namespace SOLDARIA
                 }
                 if (allselect && child.selectallpasteover)
                 {
-                    child.slectallfromchild = false;
+                    child.selectallfromchild = false;
                 }
                 if (child.selectedControls.Count == 0)
                 {
                     child.multiselect = false;
                 }
-                if (!child.multiselect && !child.slectallfromchild)
+                if (!child.multiselect && !child.selectallfromchild)
                 {
                     for (int index1 = 0; index1 < listofdata.Count; index1++)
                     {
@@ -629,7 +629,7 @@ namespace SOLDARIA
             {
                 // Pressing on a page that is already inside a multi or full selection only arms
                 // the drag and returns, so the whole group can be dragged without being cleared.
-                if ((child.slectallfromchild) || (child.multiselect && child.selectedControls.Contains(Childwindow.pictureBoxusercntlSelected)))
+                if ((child.selectallfromchild) || (child.multiselect && child.selectedControls.Contains(Childwindow.pictureBoxusercntlSelected)))
                 {
                     //Increment while mouse button is depressed and move untill released
 
@@ -648,7 +648,7 @@ namespace SOLDARIA
                     changeLabelShape(child.selectedControls[index1].labelpageno);
                 }
                 child.selectedControls.Clear();
-                child.slectallfromchild = false;
+                child.selectallfromchild = false;
                 child.multiselect = false;
                 listofdata = child.GetElementsOfFlowLayout();
                 for (int index1 = 0; index1 < listofdata.Count; index1++)

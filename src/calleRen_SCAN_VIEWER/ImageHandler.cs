@@ -19,7 +19,7 @@ namespace calleRen_SCAN_VIEWER
         public Bitmap BitmapBeforeProcessing;
 
         /// <summary>
-        /// Largest tilt, in degrees either way, that DeSkrew looks for.
+        /// Largest tilt, in degrees either way, that DeSkew looks for.
         /// </summary>
         const double MAX_SKEW_ANGLE = 5.0;
 
@@ -96,7 +96,7 @@ namespace calleRen_SCAN_VIEWER
         /// background, keeping its size. BitmapBeforeProcessing keeps the page as it was. The
         /// turn or flip passed in is not applied.
         /// </summary>
-        public void DeSkrew(RotateFlipType rotateFlipType)
+        public void DeSkew(RotateFlipType rotateFlipType)
         {
             BitmapBeforeProcessing = CurrentBitmap;
             double dAngle = FindSkewAngle(CurrentBitmap);
