@@ -25,8 +25,8 @@ public class FormResizer  //Class defined to resize the panel
 
         // For example, a form designed at 1366 wide on a 1024-wide screen gets a width ratio of
         // about 0.75; font sizes are scaled by the height ratio.
-        f_HeightRatio = (float)screenHeight  / (float)height;
-        f_WidthRatio = (float)screenWidth / (float)width;
+        f_HeightRatio = (float)screenHeight  / height;
+        f_WidthRatio = (float)screenWidth / width;
 
         // Nothing is scaled when the screen is at least as wide as the design; the form is then
         // set to a fixed 1080 by 625.

@@ -158,15 +158,13 @@ namespace SOLDARIA
         public Bitmap SetHighlightColor(Image img)
         {
             Bitmap bmp = new Bitmap(img);
-            // The loop names are crossed: y walks the width and x walks the height, and the calls
-            // pass them as x then y, so every pixel is still visited once.
-            for (int y = 0; y < bmp.Width; y++)
+            for (int x = 0; x < bmp.Width; x++)
             {
-                for (int x = 0; x < bmp.Height; x++)
+                for (int y = 0; y < bmp.Height; y++)
                 {
-                    if (bmp.GetPixel(y, x) == Color.FromArgb(78, 166, 254))
+                    if (bmp.GetPixel(x, y) == Color.FromArgb(78, 166, 254))
                     {
-                        bmp.SetPixel(y, x, SystemColors.Highlight);
+                        bmp.SetPixel(x, y, SystemColors.Highlight);
                     }
                 }
             }
